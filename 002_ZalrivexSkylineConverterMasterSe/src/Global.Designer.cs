@@ -1,0 +1,6 @@
+namespace Zalrivex.Skyline.Converter.MasterService
+{
+    public class Global
+    {	
+    }
+}

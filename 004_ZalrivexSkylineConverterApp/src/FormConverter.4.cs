@@ -1,0 +1,933 @@
+using Zalrivex.Skyline.Converter.App.Classes;
+using Zalrivex.Skyline.Converter.Common;
+using Zalrivex.Skyline.Converter.App.WebService;
+using Zalrivex.Skyline.Converter.SendGrid;
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+using Telerik.WinControls.UI;
+
+using Neevia;
+using System.Xml.Linq;
+using System.Runtime.InteropServices;
+using Ghostscript.NET;
+
+namespace Zalrivex.Skyline.Converter.App
+{
+    /// <summary>
+    /// The PDF Converter
+    /// Uses Neevia docTransformer to convert a file to PDF
+    /// </summary>
+    public partial class FormConverter : Form
+    {
+        private bool AnalyseInkCoverage(string pdfFilename, Guid documentId, int numPages)
+        {
+            if (!File.Exists(pdfFilename) == true) return false;
+
+            String curDir = Directory.GetCurrentDirectory();
+            // The DLL must match the process bitness, since a 64-bit process cannot load a 32-bit
+            // native DLL. It is looked up in the current directory, not the executable's folder.
+            String dllPath = Path.Combine(curDir, Environment.Is64BitProcess ? "gsdll64.dll" : "gsdll32.dll");
+
+            GhostscriptVersionInfo gsVersionInfo = null;
+
+            if (File.Exists(dllPath) == true)
+            {
+                DebugLog("Using Ghostscript DLL " + dllPath);
+                gsVersionInfo = Classes.Ghostscript.GetGhostscriptVersionInfo(dllPath);
+            }
+
+            // Without a usable DLL the method returns before any XML is written or any analysis is
+            // saved.
+            if (gsVersionInfo == null)
+            {
+                DebugLog("!! Unable to find Ghostscript DLL " + dllPath);
+                return false;
+            }
+
+            Dictionary<int, GhostscriptPageInkCoverage> inkCoverage = Classes.Ghostscript.GetInkCoverage(pdfFilename, 1, numPages, gsVersionInfo);
+
+            string xmlFileName = Path.Combine(_node.Path, "InkCoverage.xml");
+
+            string fileName = Path.GetFileName(pdfFilename);
+            int numMono = 0;
+            bool ismono = false;
+
+            XDocument xInkCoverage = new XDocument();
+            XElement xDocument = new XElement("Document",
+                    new XAttribute("Monochrome", "0"),
+                    new XAttribute("Colour", "0"),
+                    new XAttribute("Pages", numPages),
+                    new XAttribute("Name", fileName));
+            xInkCoverage.Add(xDocument);
+
+            foreach (KeyValuePair<int, GhostscriptPageInkCoverage> kvp in inkCoverage)
+            {
+                GhostscriptPageInkCoverage pic = new GhostscriptPageInkCoverage();
+                pic = kvp.Value;
+
+                int key = kvp.Key;
+                int pageNumber = pic.Page;
+                double cyan = pic.C;
+                double magenta = pic.M;
+                double yellow = pic.Y;
+                double black = pic.K;
+                bool valid = pic.IsValid;
+
+                if (valid)
+                {
+                    // A page counts as mono only when Ghostscript reports zero cyan, magenta and
+                    // yellow; black coverage plays no part, so a page of pure black text is mono.
+                    ismono = (cyan == 0 && magenta == 0 && yellow == 0);
+                    if (ismono)
+                    {
+                        numMono += 1;
+                    }
+                }
+
+                xDocument.Add(new XElement("Page",
+                    new XAttribute("monochrome", ismono),
+                    new XAttribute("valid", valid),
+                    new XAttribute("black", black),
+                    new XAttribute("yellow", yellow),
+                    new XAttribute("magenta", magenta),
+                    new XAttribute("cyan", cyan),
+                    new XAttribute("number", pageNumber),
+                    ""));
+            }
+
+            // The attributes start as "0" because the totals are known only after the loop. Colour
+            // is every page not counted mono, e.g. 10 pages with 7 mono gives Colour 3.
+            xDocument.Attribute("Monochrome").Value = numMono.ToString();
+            xDocument.Attribute("Colour").Value = (numPages-numMono).ToString();
+
+            // InkCoverage.xml is written into the node folder; CopyFilesToServer later copies it
+            // beside the job's PDF, so this must run before that copy.
+            xInkCoverage.Save(xmlFileName);
+
+            int rgb = numPages - numMono;
+            return _proxy.SaveColourAnalysis(documentId, numMono, rgb);
+        }
+
+        public bool CreateSinglePageForFullThumnail()
+        {
+            try
+            {
+                Int32 safetyNet = 0;
+
+                // Waiting for the file to be generated by Neevia
+                string virginPDF = Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf");
+
+                DebugLog(String.Format("{0} Checking that the PDF file exists: {1}", DateTime.Now, virginPDF));
+                // Polls every 500 ms and gives up on the 21st sleep, about 10.5 s, which matches
+                // the "10 seconds" in the log message.
+                while (File.Exists(Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf")) == false)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    safetyNet++;
+                    if (safetyNet > 20)
+                    {
+                        ErrorLog("Unable to find the PDF after 10 seconds", "CreateSinglePageForFullThumnail");
+                        return false;
+                    }
+                }
+
+                try
+                {
+                    // Any failure here is only logged; extraction still goes ahead with the file's
+                    // attributes unchanged.
+                    File.SetAttributes(virginPDF, FileAttributes.Normal);
+                }
+                catch (Exception exp)
+                {
+                    int iLine = new StackTrace(exp, true).GetFrame(0).GetFileLineNumber();
+                    ErrorLog("Unexpected error at line " + iLine + " setting file attributes: " + exp.Message, "CreateSinglePageForFullThumnail");
+                }
+
+                DebugLog(String.Format("{0} Extracting 1st page from: {1}", DateTime.Now, virginPDF));
+
+                // Extract the first page from the original PDF, generated by Neevia
+                string page1PDF = Path.Combine(_node.Path, "page1.pdf");
+
+                var docconverter = new docConverter();
+                int retVal = docconverter.extractPDFpages(virginPDF, page1PDF, 1, 1);
+                if (retVal != 0)
+                {
+                    ErrorLog(string.Format("Error extracting the 1st page {0}-{1}-{2}", _node.PdfConverterId, _skylineInstance.SkylineInstanceId, retVal), "CreateSinglePageForFullThumnail");
+                    docconverter = null;
+                    return false;
+                }
+
+                // Round 2: run this single page PDF thought Neevia to get converted back into an image
+                docconverter.setParameter("DocumentOutputFormat", "JPG");
+                docconverter.setParameter("PDFAutoRotatePage", "All");
+
+                DebugLog(String.Format("{0} Generating 1st page preview", DateTime.Now));
+
+                retVal = docconverter.submitFileEx(page1PDF, _node.Path, "", "");
+                if (retVal != 0)
+                {
+                    ErrorLog(string.Format("Error Generating the 1st page preview {0}-{1}-{2}", _node.PdfConverterId, _skylineInstance.SkylineInstanceId, retVal), "CreateSinglePageForFullThumnail");
+                    docconverter = null;
+                    return false;
+                }
+
+                // Seeding retVal with 2 makes the loop run at least once; checkStatusEx keeps
+                // returning 2 while the job is in progress. Polling once a second, the loop gives
+                // up after 61 polls, about one minute.
+                retVal = 2;
+                safetyNet = 0;
+                while (retVal == 2)
+                {
+                    retVal = docconverter.checkStatusEx(page1PDF, _node.Path, "");
+                    docconverter.doSleep(1000);
+                    safetyNet++;
+                    if (safetyNet > 60)         // Should have allowed plenty time, no?
+                    {
+                        ErrorLog("Timeout error generating the 1st page preview", "CreateSinglePageForFullThumnail");
+                        docconverter = null;
+                        return false;
+                    }
+                }
+
+                docconverter = null;
+
+                // Resize the single page thumbnail, now it has been created by Neevia
+                Zalrivex.Skyline.Converter.Common.ImageHelper.ResizeImages(ImageFormat.Jpeg, null, _node, 450, "jpeg");
+                Zalrivex.Skyline.Converter.Common.ImageHelper.ResizeImages(ImageFormat.Jpeg, null, _node, 80, "jpg");
+
+                // The single small thumbnail needs copying to the server as, unlike the other preview images, it is not resized once it is copied
+                // First make sure Neevia has finished before copying the thumbnail (which exists but might still be being written to by Neevia)
+                while (File.Exists(Path.Combine(_node.Path, "00001.jpg")) == false)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    safetyNet++;
+                    if (safetyNet > 10)         // Thumnail may return as .jpeg
+                    {
+                        break;
+                    }
+                }
+
+                try
+                {
+                    // Both names are checked on their own, so whichever extension the conversion
+                    // produced gets copied. File.Copy does not overwrite, so an existing copy on
+                    // the server throws, and the catch only logs it.
+                    if (File.Exists(Path.Combine(_node.Path, "00001.jpg")))
+                    {
+                        File.Copy(Path.Combine(_node.Path, "00001.jpg"), Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, "00001.jpg"));
+                    }
+                    if (File.Exists(Path.Combine(_node.Path, "00001.jpeg")))
+                    {
+                        File.Copy(Path.Combine(_node.Path, "00001.jpeg"), Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, "00001.jpeg"));
+                    }
+                }
+                catch (Exception exp)
+                {
+                    int iLine = new StackTrace(exp, true).GetFrame(0).GetFileLineNumber();
+                    ErrorLog("Unexpected error at line " + iLine + ": " + exp.Message, "CreateSinglePageForFullThumnail");
+                }
+
+                try
+                {
+                    // Delete the pages
+                    File.Delete(Path.Combine(_node.Path, "page1.pdf"));
+                    // File.Delete does not throw for a missing file, so a page image that was
+                    // never produced is not an error.
+                    File.Delete(Path.Combine(_node.Path, "page11.jpg"));
+                }
+                catch (Exception exp)
+                {
+                    int iLine = new StackTrace(exp, true).GetFrame(0).GetFileLineNumber();
+                    ErrorLog("Unexpected error at line " + iLine + " deleting file: " + exp.Message, "CreateSinglePageForFullThumnail");
+                }
+
+                return true;
+            }
+            catch (Exception exp)
+            {
+                int iLine = new StackTrace(exp, true).GetFrame(0).GetFileLineNumber();
+                ErrorLog("Unexpected Error at line " + iLine + ": " + exp.Message, "CreateSinglePageForFullThumnail");
+                return false;
+            }
+        }
+
+        public bool ResizeImages()
+        {
+            try
+            {
+                // Update Skyline status table
+                Guid? PdfConverterStatusId = DatabaseHelper.GetStatusId("Resizing Thumbnails", dbContext);
+                // GetStatusId returns a nullable; casting a null result throws
+                // InvalidOperationException, which the catch turns into a false result.
+                _node.StatusId = (Guid)PdfConverterStatusId;
+                // Update table
+                DatabaseHelper.UpdatePdfConverterStatus(dbContext, _node);
+
+                FileInfo file = new FileInfo(Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf"));
+                // Convert.ToInt32 throws OverflowException for files of 2 GiB or more, and
+                // FileInfo.Length throws if the PDF is missing. Either way the method returns
+                // false before any resizing.
+                Int32 filesize = Convert.ToInt32(file.Length);
+
+                ImageHelper.ResizeImages(450, 600, ImageFormat.Jpeg, null, _node, "jpeg");
+                ImageHelper.ResizeImages(80, 100, ImageFormat.Jpeg, null, _node, "jpg");
+
+                // Move the new example thumbnail to the skyline documents folder so the skyline instance can resize it as required i.e. not 450 pixels.
+                DirectoryInfo info = new DirectoryInfo(_node.Path);
+                foreach (FileInfo file1 in info.GetFiles())
+                {
+                    // Files whose names start with the job Guid, such as the source PDF, stay in
+                    // the node folder. The 00001 thumbnails also stay, because
+                    // CreateSinglePageForFullThumnail already copied them.
+                    if (!file1.Name.StartsWith(_job.Guid.ToString()))
+                    {
+                        if (file1.Name.ToLower() == "00001.jpg" || file1.Name.ToLower() == "00001.jpeg")
+                        {
+                            continue;
+                        }
+                        // File.Move throws if the target exists or the job folder is missing; the
+                        // catch then returns false and leaves the rest of the files unmoved.
+                        File.Move(file1.FullName, Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, file1.Name));
+                    }
+                }
+            }
+            catch (Exception exp)
+            {
+                int iLine = new StackTrace(exp, true).GetFrame(0).GetFileLineNumber();
+                ErrorLog("Unexpected Error at line " + iLine + ": " + exp.Message, "ResizeImages");
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool CreateImages()
+        {
+            // Copy the large file to the server
+            try
+            {
+                // The full PDF is copied only when the server does not already have it, so a rerun
+                // does not throw on File.Copy.
+                if (File.Exists(Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, _job.Guid.ToString() + ".pdf")) == false)
+                {
+                    File.Copy(Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf"), Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, _job.Guid.ToString() + ".pdf"));
+                }
+            }
+            catch (Exception exp)
+            {
+                int iLine = new StackTrace(exp, true).GetFrame(0).GetFileLineNumber();
+                ErrorLog("Unexpected Error at line " + iLine + ": " + exp.Message, "CreateImages 1");
+                return false;
+            }
+
+            // Create the image previews
+            try
+            {
+                var docconverter = new docConverter();
+                docconverter.timeOut = 1800;
+                docconverter.setParameter("DocumentOutputFormat", "JPG");
+                docconverter.setParserParameter("IMAGE/OCR", "ParserTimeout", "1800");
+                docconverter.setParserParameter("PSPDF", "ParserTimeout", "1800");
+                docconverter.setParameter("PDFAutoRotatePage", "All");
+
+                int retVal = docconverter.submitFileEx(Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf"), _node.Path, "", "");
+                if (retVal != 0)
+                {
+                    return false;
+                }
+
+                retVal = 2;
+                // Unlike the first-page wait, this loop counts no attempts. It runs until
+                // checkStatusEx returns anything other than 2, with docConverter's own timeOut of
+                // 1800 set above.
+                while (retVal == 2) /* code to wait until the conversion process complete. */
+                {
+                    retVal = docconverter.checkStatusEx(Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf"), _node.Path, "");
+                    docconverter.doSleep(1000);
+                }
+
+                // Only 0 is success; any other final status returns false without logging.
+                if (retVal == 0) /* code handling successful conversion */
+                {
+                    return true;
+                }
+                return false;
+            }
+            catch (Exception exp)
+            {
+                int iLine = new StackTrace(exp, true).GetFrame(0).GetFileLineNumber();
+                ErrorLog("Unexpected Error at line " + iLine + ": " + exp.Message, "CreateImages 2");
+                return false;
+            }
+        }
+
+
+        private bool ConvertDocumentToPdf()
+        {
+            // iBlock records the last section entered, so each error message says which step
+            // failed.
+            int iBlock = 0;
+
+            try
+            {
+                iBlock = 1;
+                DebugLog("Changing customer status on upload page to 'Creating PDF'");
+
+                // Update the upload page status
+                _proxy.DocumentStatusChange(_job.Guid
+                    , 0
+                    , 0
+                    , _job.FileExtn
+                    , "pdf"
+                    );
+
+                iBlock = 2;
+                // Update Skyline status tables
+                DebugLog("Changing PDF Converter status to 'Creating PDF'");
+                Guid? PdfConverterStatusId = DatabaseHelper.GetStatusId("Creating Pdf", dbContext);
+                _node.StatusId = (Guid)PdfConverterStatusId;
+                DatabaseHelper.UpdatePdfConverterStatus(dbContext, _node);
+
+                iBlock = 3;
+                // Convert the PDF
+                try
+                {
+                    if (CreatePdf() == false) return false;
+                }
+                catch (Exception exp1)
+                {
+                    ErrorLog("Unexpected Error in section " + iBlock + ": " + exp1.Message, "ConvertDocumentToPdf");
+                    return false;
+                }
+
+                iBlock = 4;
+                // Create the 1-page thumnail
+                try
+                {
+                    // If the first page cannot be extracted, the files are still copied so the PDF
+                    // reaches the server, but the job is reported as failed.
+                    if (CreateSinglePagePdf() == false)
+                    {
+                        ErrorLog("Could not extract the first PDF page of document " + _job.Guid, "ConvertDocumentToPdf");
+                        CopyFilesToServer();
+                        return false;
+                    }
+                }
+                catch (Exception exp2)
+                {
+                    ErrorLog("Unexpected Error in section " + iBlock + ": " + exp2.Message, "ConvertDocumentToPdf");
+                    return false;
+                }
+
+                iBlock = 5;
+                DebugLog("Copying the files to the server");
+                return CopyFilesToServer();
+            }
+            catch (Exception exp)
+            {
+                ErrorLog("Unexpected Error in section " + iBlock + ": " + exp.Message, "ConvertDocumentToPdf");
+                return false;
+            }
+        }
+
+        // Move the PDFs / images to the server
+        private bool CopyFilesToServer()
+        {
+            int iBlock = 0;
+
+            try
+            {
+                // Check that the file is a real - usually on a second pass
+                iBlock = 1;
+                string localFilename = Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf");
+
+                DebugLog("Looking for PDF: " + localFilename);
+                string copyFilename;
+
+                if (File.Exists(localFilename))
+                {
+                    // Only the preview subfolder is created in this method; the job folder under
+                    // DocumentsFolder must already exist for File.Copy to succeed.
+                    copyFilename = Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, _job.Guid.ToString() + ".pdf");
+                    DebugLog("Copying PDF file to the server: " + copyFilename);
+                }
+                else
+                {
+                    DebugLog("PDF not found: " + localFilename);
+                    // When no PDF was produced, the ZIP output is used instead; with neither,
+                    // nothing is copied.
+                    localFilename = Path.Combine(_node.Path, _job.Guid.ToString() + ".zip");
+
+                    DebugLog("Looking for ZIP: " + localFilename);
+
+                    if (File.Exists(localFilename))
+                    {
+                        copyFilename = Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, _job.Guid.ToString() + ".zip");
+                        DebugLog("Copying ZIP file to the server: " + copyFilename);
+                    }
+                    else
+                    {
+                        ErrorLog("Unable to find local filename: " + localFilename, "CopyFilesToServer");
+                        return false;
+                    }
+                }
+
+                iBlock = 2;
+                // Copy the File formatted file (if it exists)
+                DebugLog("Local filename: " + localFilename);
+
+                try
+                {
+                    if (File.Exists(copyFilename) == false)
+                    {
+                        DebugLog("Copying " + localFilename + " to " + copyFilename);
+                        File.Copy(localFilename, copyFilename);
+                    }
+                    else
+                    {
+                        DebugLog("CopyFilesToServer - PDF already on the server");
+                    }
+                }
+                catch (Exception exp)
+                {
+                    ErrorLog("Unexpected error in section " + iBlock + " copying File " + localFilename + " To " + copyFilename + ": " + exp.Message, "CopyFilesToServer");
+                    return false;
+                }
+
+                iBlock = 3;
+                // Copy the small thnumbnail over, if it was creatred by Neevia. 
+                localFilename = Path.Combine(_node.Path, "00001.jpg");
+                DebugLog("Thumbnail image name: " + localFilename);
+
+                copyFilename = Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, "00001.jpg");
+                DebugLog("Copying small jpg thumbnail to the server: " + copyFilename);
+                if (File.Exists(copyFilename))
+                {
+                    DebugLog("!! Thumbnail already on the server");
+                }
+                else
+                {
+
+                    iBlock = 4;
+                    try
+                    {
+                        if (File.Exists(localFilename))
+                            File.Copy(localFilename, copyFilename);
+                    }
+                    catch (Exception exp)
+                    {
+                        ErrorLog("Unexpected Error in section " + iBlock + ": " + exp.Message, "CopyFilesToServer 2");
+                        return false;
+                    }
+                }
+
+                iBlock = 5;
+                // Copy the previews too
+                string copyDir = Path.Combine(_node.Path, "Preview");
+                if (Directory.Exists(copyDir))
+                {
+                    string fromDir = Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, "preview");
+                    if (!Directory.Exists(fromDir))
+                    {
+                        Directory.CreateDirectory(fromDir);
+                    }
+
+                    foreach (var s in Directory.GetFiles(copyDir))
+                    {
+                        // File.Copy does not overwrite. A preview already on the server throws,
+                        // and the outer catch returns false before the ink coverage file is
+                        // copied.
+                        File.Copy(s, Path.Combine(fromDir, Path.GetFileName(s)));
+                    }
+                }
+
+                iBlock = 6;
+                // Copy the ink coverage file too, if it exists
+                string filepath = Path.Combine(_node.Path, "InkCoverage.xml");
+                if (File.Exists(filepath))
+                {
+                    // This is the same job folder as above, built with Path.Combine instead of
+                    // string concatenation. A second copy for the same job throws, and the catch
+                    // reports section 6.
+                    string fromDir = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString());
+                    File.Copy(filepath, Path.Combine(fromDir, "InkCoverage.xml"));
+                }
+            }
+            catch (Exception exp)
+            {
+                ErrorLog("Unexpected Error in section " + iBlock + ": " + exp.Message, "ConvertDocumentToPdf");
+                return false;
+            }
+            return true;
+        }
+
+        private void SendEmail(string subject, string message)
+        {
+            // The sentinel is replaced in the field itself, so the machine name is used for every
+            // later e-mail in this session.
+            if (_companyName == "* Not Set *") 
+            {
+                DebugLog("_companyName == * Not Set *. Using PC name " + Environment.MachineName);
+                _companyName = Environment.MachineName;
+            }
+
+            subject = "Skyline PDF Converter at: " + _companyName + " - " + subject;
+
+            try
+            {
+                // The try wraps the whole loop, so a failure for one address skips the addresses
+                // after it. The error is only logged, never rethrown.
+                foreach (string email in _emailTo)
+                {
+                    SendGridEmailHelper.SendEmail(email, subject, message, DateTime.Now);
+                }
+            }
+            catch (Exception e)
+            {
+                DebugLog(@"!! SendMail: " + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Always writes to the log file. The database row needs a connection string, a node and an
+        /// instance. The e-mail depends only on _emailErrors.
+        /// </summary>
+        private void ErrorLog(string errorMessage, string function)
+        {
+            DebugHelper.LogMessage(@"!! " + function + ": " + errorMessage, "ConverterService.txt");
+
+            if (_connectionString == null) return;
+
+            if (_node != null && _skylineInstance != null)
+            {
+                Error newError = new Error()
+                {
+                    PdfConverterId = _node.PdfConverterId,
+                    Function = function,
+                    SkylineInstanceId = _skylineInstance.SkylineInstanceId,
+                    Error1 = errorMessage,
+                    Date = DateTime.Now
+                };
+
+                // A new context is opened for each error, so logging does not depend on the state
+                // of dbContext.
+                using (EntitiesModel context = new EntitiesModel(_connectionString))
+                {
+                    DatabaseHelper.AddError(context, newError);
+                }
+            }
+
+            if (_emailErrors) SendEmail("Skyline PDF Converter at: " + _pcName, " Error in function " + function + ". Error message: " + errorMessage);
+        }
+
+        private void DebugLog(string message)
+        {
+            // Nothing is logged, to screen or file, unless debug mode is on.
+            if (_debugMode)
+            {
+                try
+                {
+                    // DebugLog is called from worker code, so the list box is updated through
+                    // Invoke on the UI thread. Invoke blocks the caller until the UI thread runs
+                    // the update.
+                    this.Invoke((MethodInvoker)(() =>
+                    {
+                        listBox0.Items.Add(DateTime.Now.ToString() + "\t" + message);
+                        listBox0.TopIndex = listBox0.Items.Count - 1;
+                    }));
+                }
+                catch
+                {
+                    // ignored
+                }
+
+                DebugHelper.LogMessage(message, "ConverterService.txt");
+            }
+        }
+
+        private bool TestDir(string path, bool showMessage)
+        {
+            string filepath = Path.Combine(path, "test.txt");
+            try
+            {
+                // WriteAllText overwrites any existing test.txt in the folder, and the delete
+                // below then removes it.
+                File.WriteAllText(filepath, "File access test");
+            }
+            catch (Exception)
+            {
+                if (showMessage) MessageBox.Show("The PDF Converter does not have Write access to this folder\n\n" + path, "Access Permissions", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ErrorLog("The PDF Converter does not have Write access to this folder: " + path, "TestDir");
+                return false;
+            }
+
+            try
+            {
+                File.Delete(filepath);
+            }
+            catch (Exception)
+            {
+                if (showMessage) MessageBox.Show("The PDF Converter does not have Delete access to this folder\n\n" + path, "Access Permissions", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                ErrorLog("The PDF Converter does not have Delete access to this folder: " + path, "TestDir");
+                return false;
+            }
+
+            return true;
+        }
+
+        private void UxToggleDebug_ToggleStateChanged_1(object sender, StateChangedEventArgs args)
+        {
+        }
+
+        private void UxButtonTest_Click_1(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(UxCompanyName.Text))
+            {
+                MessageBox.Show("Please enter a Company Name");
+                return;
+            }
+
+            // The button stays disabled until _bw_SendTestEmailCompleted runs, so only one test
+            // send runs at a time.
+            UxButtonTest.Enabled = false;
+
+            // Setup and run thread/worker
+            BackgroundWorker bw = new BackgroundWorker();
+            bw.DoWork += _bw_SetTestEmail;
+            bw.RunWorkerCompleted += _bw_SendTestEmailCompleted;
+            bw.RunWorkerAsync();
+        }
+
+        private void _bw_SetTestEmail(object sender, DoWorkEventArgs e)
+        {
+            // Every ';'-separated entry is passed on as typed, including empty entries or entries
+            // with spaces.
+            string[] _toEmails = UxSMTPto.Text.Split(';');
+
+            foreach (string email in _toEmails)
+            {
+                SendGridEmailHelper.SendEmail(email, "Test email form Skyline PDF Converter on PC " + _pcName, "The Skyline PDF Converter email settings have been configured correctly", DateTime.Now);
+            }
+        }
+
+        private void _bw_SendTestEmailCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            UxButtonTest.Enabled = true;
+
+            // The worker's outcome is not shown here; success or failure can only be seen in the
+            // log file.
+            MessageBox.Show("Check the log file ConverterService.txt for results");
+        }
+
+        private void UxButtonSQLtest_Click(object sender, EventArgs e)
+        {
+            ConnectToDabatabase();
+        }
+
+        private void ConnectToDabatabase()
+        {
+            // Disable some things while testing
+            groupBoxServices.Enabled = false;
+            groupBoxConverters.Enabled = false;
+            groupBoxWebsites.Enabled = false;
+
+            UxLabelConnected.BackColor = Color.DarkOrange;
+            UxLabelConnected.ForeColor = Color.White;
+
+            _instance = UxDatabase.Text;
+            _username = UxUsername.Text;
+            _password = UxPassword.Text;
+
+            DebugLog("Trying to connect to the database " + _instance);
+
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder
+            {
+                DataSource = _instance,
+                InitialCatalog = "SkylineConverter",
+                PersistSecurityInfo = true,
+                UserID = _username,
+                Password = _password
+            };
+            _connectionString = builder.ConnectionString;
+
+            UxLabelConnected.Text = @"Connecting...";
+            // BackgroundWorker.RunWorkerAsync throws InvalidOperationException if bw is still busy
+            // with an earlier attempt.
+            bw.RunWorkerAsync(_connectionString);
+        }
+
+        private void UxButtonDebugDir_Click_1(object sender, EventArgs e)
+        {
+            string path = UxTextBoxDebugDir.Text.Trim();
+
+            if (TestDir(path, true) == false) return;
+
+            if (Directory.Exists(path))
+            {
+                Process.Start(path);
+            }
+        }
+        
+        private void UxButtonSave_Click(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(UxCompanyName.Text))
+            {
+                MessageBox.Show("Please enter your company name");
+                return;
+            }
+
+            ConfigHelper.Save("EmailTo", UxSMTPto.Text);
+            ConfigHelper.Save("CompanyName", UxCompanyName.Text);
+            ConfigHelper.Save("EmailErrors", UxCheckBoxEmailErrors.Checked.ToString());
+            MessageBox.Show(@"The email settings have been saved");
+        }
+
+        private void UxButtonAddConverter_Click(object sender, EventArgs e)
+        {
+            using (EntitiesModel context = new EntitiesModel(_connectionString))
+            {
+                // Check if this PC is an existing Converter, otherwise grab its Guid
+                bool AlreadyInTable = DatabaseHelper.IsPdfConverterConfigured(context, _pcName);
+                if (AlreadyInTable == true)
+                {
+                    MessageBox.Show("This PC has already been added to the Converters table", "Already Configured", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
+
+                int priority = (int)UxSpinPriority.Value;
+                // Priority must be unique across all converters; a taken value is rejected before
+                // anything is inserted.
+                bool priorityExists = DatabaseHelper.DoesPdfConverterPriorityExist(context, priority);
+                if (priorityExists == true)
+                {
+                    MessageBox.Show(@"Priority " + priority + " is already allocated to another PDF Converter.\n\nPlease select a unique Priority level for this PDF Converter",
+                        @"Configuration Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
+                }
+
+                Guid statusId = DatabaseHelper.GetStatusId("Ready", context);
+
+                // Create new PC instance
+                try
+                {
+                    // A new converter always starts offline and not busy, with its input folder
+                    // fixed at C:\Skyline\ConverterIN.
+                    PdfConverter newConverter = new PdfConverter
+                    {
+                        Name = _pcName,
+                        Path = @"C:\Skyline\ConverterIN",
+                        Priority = priority,
+                        Busy = false,
+                        StatusId = statusId,
+                        Online = false,
+                        ServiceStartCount = 0
+                    };
+
+                    context.Add(newConverter);
+                    context.SaveChanges();
+
+                    // Disable the add button so this PC canot be re-added unintentionally
+                    UxButtonAddConverter.Visible = false;
+                    UxSpinPriority.Visible = false;
+                    UxLabelPriority.Visible = false;
+
+                    UxLabelAreadyAdded.BackColor = Color.DarkOrange;
+                    UxLabelAreadyAdded.ForeColor = Color.White;
+                    UxLabelAreadyAdded.Visible = true;
+                    UxLabelAreadyAdded.Text = @"Loading. Please wait...";
+                    UxLabelAreadyAdded.Refresh();
+
+                    MessageBox.Show(@"The PC has been added to the PDF Converters.");
+
+                    Continue();
+                }
+                catch (Exception exp)
+                {
+                    MessageBox.Show(@"Error adding this PC to the database" + "\n\n" + exp.Message, @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+        }
+
+        private void radGridPdfConverter_CellClick(object sender, GridViewCellEventArgs e)
+        {
+            // Header and group rows carry no converter data, so clicks on them do not change the
+            // panel.
+            if (e.Row.GetType() == typeof(GridViewTableHeaderRowInfo) || e.Row.GetType() == typeof(GridViewGroupRowInfo)) return;
+
+            UpdatePanelInfo(radGridPdfConverter.CurrentRow);
+        }
+
+        private void UpdatePanelInfo(GridViewRowInfo currentRow)
+        {
+            // The grid's new-row placeholder is treated like no selection, and all edit controls
+            // are disabled.
+            if (currentRow != null && currentRow is GridViewNewRowInfo == false)
+            {
+                UxTextBoxPdfConverter.Text = GetSafeString(currentRow.Cells["Name"].Value);
+                UxSpinConverterPriority.Value = GetSafeValue(currentRow.Cells["Priority"].Value);
+                UxCheckBoxOnline.Checked = GetSafeBool(currentRow.Cells["Online"].Value);
+                UxCheckBoxBusy.Checked = GetSafeBool(currentRow.Cells["Busy"].Value);
+
+                UxButtonUpdate.Enabled = true;
+                UxTextBoxPdfConverter.Enabled = true;
+                UxSpinConverterPriority.Enabled = true;
+                UxCheckBoxOnline.Enabled = true;
+                UxCheckBoxBusy.Enabled = true;
+                UxButtonDeleteConverter.Enabled = true;
+            }
+            else
+            {
+                UxButtonUpdate.Enabled = false;
+                UxTextBoxPdfConverter.Enabled = false;
+                UxSpinConverterPriority.Enabled = false;
+                UxCheckBoxOnline.Enabled = false;
+                UxCheckBoxBusy.Enabled = false;
+                UxButtonDeleteConverter.Enabled = false;
+            }
+        }
+
+        /// <summary>
+        /// Only null is mapped to the default here. A DBNull cell value still reaches Convert,
+        /// which throws InvalidCastException; the same holds for GetSafeValue.
+        /// </summary>
+        private bool GetSafeBool(object value)
+        {
+            if (value == null)
+            {
+                return false;
+            }
+
+            return Convert.ToBoolean(value);
+        }
+
+        private string GetSafeString(object value)
+        {
+            if (value == null)
+            {
+                return string.Empty;
+            }
+
+            return value.ToString();
+        }
+
+        private int GetSafeValue(object value)
+        {
+            if (value == null)
+            {
+                return 0;
+            }
+
+            return Convert.ToInt32(value);
+        }
+
+
+    }
+}
