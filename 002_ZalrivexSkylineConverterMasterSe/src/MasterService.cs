@@ -474,7 +474,7 @@ namespace Zalrivex.Skyline.Converter.MasterService
                         ErrorLog("Document convertion Id: " + job.JobId, "CheckPdfConverters");
 
                         // remove the job
-                        DatabaseHelper.RemoveJob(dbContext, job.JobId);
+                        DatabaseHelper.DeleteJob(dbContext, job.JobId);
                     }
                 }
 

@@ -400,11 +400,6 @@ namespace Zalrivex.Skyline.Converter.Common
             return context.Jobs.Where(j => j.SubmittedDate < oldest && j.PdfConverter != null && j.PdfConverter.Online).ToList();
         }
 
-        public static bool RemoveJob(EntitiesModel context, Guid jobId)
-        {
-            return DeleteJob(context, jobId);
-        }
-
         public static bool DeleteJob(EntitiesModel context, Guid jobId)
         {
             try

@@ -1,0 +1,147 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+using Zalrivex.Skyline.Converter.Common;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Skyline.Tests
+{
+    /// <summary>
+    /// What the tests share: the MariaDB login (SKYLINE_TEST_INSTANCE, SKYLINE_TEST_USER, SKYLINE_TEST_PASSWORD;
+    /// the README's login by default), the settings file beside the tests, and the mail stand-in in a folder of its own.
+    /// </summary>
+    public static class TestEnvironment
+    {
+        public static readonly string Instance = Environment.GetEnvironmentVariable("SKYLINE_TEST_INSTANCE") ?? "127.0.0.1";
+        public static readonly string User = Environment.GetEnvironmentVariable("SKYLINE_TEST_USER") ?? "skyline";
+        public static readonly string Password = Environment.GetEnvironmentVariable("SKYLINE_TEST_PASSWORD") ?? "skyline";
+        public static readonly string RepoBin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin"));
+        public static readonly string MailFolder = Path.Combine(Path.GetTempPath(), "skyline-tests-mail-" + Process.GetCurrentProcess().Id);
+
+        private static Process _mailApi;
+        private static int _mailPort;
+
+        public static string ConnectionString =>
+            "data source=" + Instance + ";initial catalog=SkylineConverter;persist security info=True;user id=" + User + ";password=" + Password;
+
+        /// <summary>
+        /// A new, empty SkylineConverter database with its tables and statuses, and settings that point at it.
+        /// </summary>
+        public static EntitiesModel NewDatabase()
+        {
+            string error;
+            DatabaseHelper.DeleteSkylineConverterDatabase(ConnectionString, out error);
+            var context = new EntitiesModel(ConnectionString);
+            var schema = context.GetSchemaHandler();
+            schema.CreateDatabase();
+            schema.ExecuteDDLScript(schema.CreateDDLScript());
+            Assert.True(DatabaseHelper.CheckStatuses(context, out error), error);
+            ConfigHelper.Save("SQLinstanceEncrypted", Encryption.Encrypt(Instance));
+            ConfigHelper.Save("SQLusernameEncrypted", Encryption.Encrypt(User));
+            ConfigHelper.Save("SQLpasswordEncrypted", Encryption.Encrypt(Password));
+            StartMail();
+            return context;
+        }
+
+        public static PdfConverter AddConverter(EntitiesModel context, string name, int priority, string status = "Ready", bool online = true, bool busy = false)
+        {
+            var converter = new PdfConverter
+            {
+                Name = name, Priority = priority, Online = online, Busy = busy, Path = Path.Combine(Path.GetTempPath(), "skyline-" + name),
+                StatusId = DatabaseHelper.GetStatusId(status, context)
+            };
+            context.Add(converter);
+            context.SaveChanges();
+            return converter;
+        }
+
+        public static SkylineInstance AddWebsite(EntitiesModel context, string name, string root)
+        {
+            var website = new SkylineInstance
+            {
+                SkylineName = name, SkylineUrl = "http://127.0.0.1/" + name, Online = true,
+                UploadFolder = Path.Combine(root, name, "upload"), DocumentsFolder = Path.Combine(root, name, "documents"),
+                ErrorsFolder = Path.Combine(root, name, "errors"), UploadedDriverFolder = Path.Combine(root, name, "drivers")
+            };
+            Directory.CreateDirectory(website.UploadFolder);
+            Directory.CreateDirectory(website.DocumentsFolder);
+            Directory.CreateDirectory(website.ErrorsFolder);
+            context.Add(website);
+            context.SaveChanges();
+            return website;
+        }
+
+        public static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "skyline-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// Starts the mail stand-in once and points the mail settings at it.
+        /// </summary>
+        public static void StartMail()
+        {
+            if (_mailApi == null)
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                _mailPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                _mailApi = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(RepoBin, "SendGridApi.exe") + "\" http://127.0.0.1:" + _mailPort + "/ \"" + MailFolder + "\"")
+                {
+                    UseShellExecute = false
+                });
+                AppDomain.CurrentDomain.ProcessExit += (s, e) => _mailApi.Kill();
+                Thread.Sleep(1500);
+            }
+            ConfigHelper.Save("SendGridHost", "http://127.0.0.1:" + _mailPort);
+            ConfigHelper.Save("SendGridApiKey", "test-key");
+            if (Directory.Exists(MailFolder))
+            {
+                foreach (var file in Directory.GetFiles(MailFolder))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The messages the mail stand-in holds, waiting up to the given time for at least the given count.
+        /// </summary>
+        public static string[] Mails(int atLeast = 0, int waitMilliseconds = 5000)
+        {
+            var watch = Stopwatch.StartNew();
+            string[] mails;
+            do
+            {
+                mails = Directory.Exists(MailFolder) ? Directory.GetFiles(MailFolder, "*.txt").OrderBy(f => f).Select(File.ReadAllText).ToArray() : new string[0];
+                if (mails.Length >= atLeast && atLeast > 0)
+                {
+                    break;
+                }
+                Thread.Sleep(200);
+            }
+            while (watch.ElapsedMilliseconds < waitMilliseconds);
+            return mails;
+        }
+
+        public static string Log(string fileName)
+        {
+            string path = Path.Combine(DebugHelper.LogFolder, fileName);
+            return File.Exists(path) ? File.ReadAllText(path) : string.Empty;
+        }
+
+        public static void ClearLog(string fileName)
+        {
+            File.Delete(Path.Combine(DebugHelper.LogFolder, fileName));
+        }
+    }
+}
