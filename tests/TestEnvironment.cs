@@ -145,3 +145,87 @@ namespace Skyline.Tests
         }
     }
 }
+
+namespace Skyline.Tests
+{
+    /// <summary>
+    /// One of the programs' own service classes, started and stopped through its own OnStart as the service host does.
+    /// </summary>
+    public class ServiceRun : IDisposable
+    {
+        public readonly object Service;
+
+        public ServiceRun(string typeName, bool start = true)
+        {
+            var type = System.Type.GetType(typeName, true);
+            // A new process starts with the statics at their defaults.
+            foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            {
+                if (field.FieldType == typeof(bool))
+                {
+                    field.SetValue(null, false);
+                }
+            }
+            Service = System.Activator.CreateInstance(type, true);
+            if (start)
+            {
+                Start();
+            }
+        }
+
+        public void Start()
+        {
+            Invoke("OnStart", new object[] { new string[0] });
+        }
+
+        public object Invoke(string method, params object[] arguments)
+        {
+            try
+            {
+                return Service.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                    .Invoke(Service, arguments);
+            }
+            catch (System.Reflection.TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        public T Field<T>(string name)
+        {
+            var field = Service.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            return (T)field.GetValue(field.IsStatic ? null : Service);
+        }
+
+        /// <summary>
+        /// Waits until the condition holds, failing after the timeout.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition, int seconds = 20)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "Timed out waiting");
+                Thread.Sleep(250);
+            }
+        }
+
+        /// <summary>
+        /// Stops the service's timers: a tick that is running restarts its timer with an interval that never comes.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (var field in Service.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                .Where(f => f.FieldType == typeof(System.Timers.Timer)))
+            {
+                var timer = (System.Timers.Timer)field.GetValue(field.IsStatic ? null : Service);
+                if (timer != null)
+                {
+                    timer.Interval = int.MaxValue;
+                    timer.Stop();
+                }
+            }
+            Thread.Sleep(1000);
+        }
+    }
+}

@@ -10,7 +10,7 @@ namespace Zalrivex.Skyline.Converter.Common
         /// <summary>
         /// The PDF library beside the programs.
         /// </summary>
-        public static string DllPath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+        public static string DllPath => Path.Combine(Path.GetDirectoryName(typeof(Common).Assembly.Location),
             Environment.Is64BitProcess ? "DebenuPDFLibrary64DLL1115.dll" : "DebenuPDFLibraryDLL1115.dll");
 
         /// <summary>

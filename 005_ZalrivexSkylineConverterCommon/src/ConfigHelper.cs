@@ -13,7 +13,7 @@ namespace Zalrivex.Skyline.Converter.Common
     {
         private static readonly object FileLock = new object();
 
-        public static string SettingsFile => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SkylineConverter.settings.xml");
+        public static string SettingsFile => Path.Combine(Path.GetDirectoryName(typeof(ConfigHelper).Assembly.Location), "SkylineConverter.settings.xml");
 
         /// <summary>
         /// The value saved under the key, or null when there is none.
