@@ -287,12 +287,12 @@ namespace Zalrivex.Skyline.Converter.NodeService
             DbOperation result = (DbOperation)e.Result;
             switch (result)
             {
-                case DbOperation.FatalDbError:
+                case DbOperation.Error:
                     message = "Unable to connect to the SQL server instance: " + _instance;
                     ErrorLog(message + "\n\n", "bw_ConnectToSQLCompleted");
                     StopService(message);
                     break;
-                case DbOperation.DbNotFound:
+                case DbOperation.DatabaseNotExists:
                     ErrorLog("The database does not exist", "bw_ConnectToSQLCompleted");
                     StopService("The database does not exist");
                     break;
