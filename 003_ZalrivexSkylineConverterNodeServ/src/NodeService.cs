@@ -797,7 +797,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 RegistryKey regKey = localMachine.OpenSubKey("SOFTWARE\\Neevia.Com\\docConverterPro");
                 if (regKey != null)
                 {
-                    _neeviaInFolder = Path.Combine(regKey.GetValue("PATH").ToString(), "DEF_FOLDERS\\IN");
+                    _neeviaInFolder = Path.Combine(regKey.GetValue("PATH").ToString(), "DEF_FOLDERS", "IN");
                     DebugLog("neevia IN Folder= " + _neeviaInFolder);
                     if (!Directory.Exists(_neeviaInFolder))
                     {
@@ -806,7 +806,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                         StopService(fatalError);
                     }
 
-                    _neeviaErrorFolder = Path.Combine(regKey.GetValue("PATH").ToString(), "DEF_FOLDERS\\ERROR");
+                    _neeviaErrorFolder = Path.Combine(regKey.GetValue("PATH").ToString(), "DEF_FOLDERS", "ERROR");
                     if (!Directory.Exists(_neeviaErrorFolder))
                     {
                         string fatalError = "Unable to find the Neevia Error Folder: " + _neeviaErrorFolder;
@@ -1486,21 +1486,21 @@ namespace Zalrivex.Skyline.Converter.NodeService
             try
             {
                 FileInfo fileInfo = null;
-                if (File.Exists(_node.Path + "\\" + _job.Guid + ".pdf"))
+                if (File.Exists(Path.Combine(_node.Path, _job.Guid + ".pdf")))
                 {
-                    fileInfo = new System.IO.FileInfo(_node.Path + "\\" + _job.Guid + ".pdf");
+                    fileInfo = new System.IO.FileInfo(Path.Combine(_node.Path, _job.Guid + ".pdf"));
                 }
 
-                if (File.Exists(_node.Path + "\\" + _job.Guid + ".zip"))
+                if (File.Exists(Path.Combine(_node.Path, _job.Guid + ".zip")))
                 {
-                    fileInfo = new System.IO.FileInfo(_node.Path + "\\" + _job.Guid + ".zip");
+                    fileInfo = new System.IO.FileInfo(Path.Combine(_node.Path, _job.Guid + ".zip"));
                 }
 
                 // If both a .pdf and a .zip exist, the .zip size is returned. The length is
                 // converted to int, so files of 2 GB or more make Convert throw, and the catch
                 // returns 0.
                 if (fileInfo != null) return Convert.ToInt32(fileInfo.Length);
-                DebugLog("! GetFileSize: Unable to get the file size of " + _node.Path + "\\" + _job.Guid);
+                DebugLog("! GetFileSize: Unable to get the file size of " + Path.Combine(_node.Path, _job.Guid.ToString()));
                 return 0;
             }
             catch (Exception ex)
@@ -1765,7 +1765,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
 
         public int GetPageCount()
         {
-            string resultFile = _node.Path + "\\" + _job.Guid + ".pdf";
+            string resultFile = Path.Combine(_node.Path, _job.Guid + ".pdf");
             if (!File.Exists(resultFile))
             {
                 return 0;
@@ -2143,12 +2143,12 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 {
                     if (File.Exists(Path.Combine(_node.Path, "00001.jpg")))
                     {
-                        File.Copy(Path.Combine(_node.Path, "00001.jpg"), Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid, "00001.jpg"));
+                        File.Copy(Path.Combine(_node.Path, "00001.jpg"), Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "00001.jpg"));
                     }
 
                     if (File.Exists(Path.Combine(_node.Path, "00001.jpeg")))
                     {
-                        File.Copy(Path.Combine(_node.Path, "00001.jpeg"), Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid, "00001.jpeg"));
+                        File.Copy(Path.Combine(_node.Path, "00001.jpeg"), Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "00001.jpeg"));
                     }
                 }
                 catch (Exception ex)
@@ -2204,7 +2204,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     {
                         if (fileToMove.Name.ToLower() != "00001.jpg" && fileToMove.Name.ToLower() != "00001.jpeg")
                         {
-                            File.Move(fileToMove.FullName, Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid, fileToMove.Name));
+                            File.Move(fileToMove.FullName, Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), fileToMove.Name));
                         }
                     }
                 }
@@ -2225,9 +2225,9 @@ namespace Zalrivex.Skyline.Converter.NodeService
             {
                 // Copies the PDF into the document folder only when it is not already there, and
                 // then renders JPGs in the node folder.
-                if (!System.IO.File.Exists(System.IO.Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid, _job.Guid + ".pdf")))
+                if (!System.IO.File.Exists(System.IO.Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), _job.Guid + ".pdf")))
                 {
-                    System.IO.File.Copy(System.IO.Path.Combine(_node.Path, _job.Guid + ".pdf"), System.IO.Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid, _job.Guid + ".pdf"));
+                    System.IO.File.Copy(System.IO.Path.Combine(_node.Path, _job.Guid + ".pdf"), System.IO.Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), _job.Guid + ".pdf"));
                 }
             }
             catch (Exception ex)
@@ -2353,7 +2353,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 // uploaded.
                 if (File.Exists(localFilename))
                 {
-                    serverFilename = Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid,  _job.Guid + ".pdf");
+                    serverFilename = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(),  _job.Guid + ".pdf");
                     DebugLog("Copying PDF file to the server: " + serverFilename);
                 }
                 else
@@ -2363,7 +2363,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     DebugLog("Looking for ZIP: " + localFilename);
                     if (File.Exists(localFilename))
                     {
-                        serverFilename = Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid, _job.Guid + ".zip");
+                        serverFilename = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), _job.Guid + ".zip");
                         DebugLog("Copying ZIP file to the server: " + serverFilename);
                     }
                     else
@@ -2399,7 +2399,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 atStage = 3;
                 localFilename = Path.Combine(_node.Path, "00001.jpg");
                 DebugLog("Thumbnail image name: " + localFilename);
-                serverFilename = Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid, "00001.jpg");
+                serverFilename = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "00001.jpg");
                 DebugLog("Copying small jpg thumbnail to the server: " + serverFilename);
                 if (File.Exists(serverFilename))
                 {
@@ -2424,7 +2424,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 string previewFolder = Path.Combine(_node.Path, "Preview");
                 if (Directory.Exists(previewFolder))
                 {
-                    string destPath = Path.Combine(_skylineInstance.DocumentsFolder + "\\" + _job.Guid, "preview");
+                    string destPath = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "preview");
 
                     if (!Directory.Exists(destPath))
                     {
