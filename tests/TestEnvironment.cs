@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Xml.Linq;
 using Xunit;
 using Zalrivex.Skyline.Converter.Common;
 
@@ -131,6 +132,48 @@ namespace Skyline.Tests
             }
             while (watch.ElapsedMilliseconds < waitMilliseconds);
             return mails;
+        }
+
+        /// <summary>
+        /// Runs a service as a user does, under mono-service in the foreground, from a copy of the installation whose
+        /// settings are the tests' settings with the given changes. Returns the working folder once the service has
+        /// ended or the time is up.
+        /// </summary>
+        public static string RunServiceProcess(string program, int seconds, params string[] settingChanges)
+        {
+            string folder = NewFolder();
+            string installation = Path.Combine(folder, "bin");
+            Directory.CreateDirectory(installation);
+            foreach (var file in Directory.GetFiles(RepoBin))
+            {
+                File.Copy(file, Path.Combine(installation, Path.GetFileName(file)));
+            }
+            var settings = XElement.Load(ConfigHelper.SettingsFile);
+            for (int i = 0; i < settingChanges.Length; i += 2)
+            {
+                settings.Elements("add").Where(e => (string)e.Attribute("key") == settingChanges[i]).Remove();
+                settings.Add(new XElement("add", new XAttribute("key", settingChanges[i]), new XAttribute("value", settingChanges[i + 1])));
+            }
+            settings.Save(Path.Combine(installation, Path.GetFileName(ConfigHelper.SettingsFile)));
+            var start = new ProcessStartInfo("mono-service", "--no-daemon -d:\"" + folder + "\" -l:\"" + Path.Combine(folder, "service.lock") + "\" \"" + Path.Combine(installation, program) + "\"")
+            {
+                UseShellExecute = false
+            };
+            start.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Path.Combine(folder, "eventlog");
+            using (var service = Process.Start(start))
+            {
+                if (!service.WaitForExit(seconds * 1000))
+                {
+                    service.Kill();
+                }
+            }
+            return folder;
+        }
+
+        public static string Log(string folder, string fileName)
+        {
+            string path = Path.Combine(folder, DebugHelper.LogFolder, fileName);
+            return File.Exists(path) ? File.ReadAllText(path) : string.Empty;
         }
 
         public static string Log(string fileName)

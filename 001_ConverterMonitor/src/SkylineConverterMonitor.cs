@@ -116,7 +116,7 @@ namespace ConverterMonitor
             {
                 errMsg =
                     "Unable to start the Skyline Converter Monitor . The database connection has not been set up in the contiguration XML file";
-                EventLogHelper.WriteEventLog(errMsg, "Skyline Converter Monitor ", ConverterEnums.ErrLogType.Err);
+                EventLogHelper.WriteEventLog(errMsg, "Skyline Converter Monitor ", ConverterEnums.ErrLogType.Error);
                 ErrorLog(errMsg, "Skyline Converter Monitor ");
                 StopService(errMsg);
             }
@@ -128,7 +128,7 @@ namespace ConverterMonitor
             if (!DebugHelper.CreateLogFile("ConverterMonitor.txt"))
             {
                 EventLogHelper.WriteEventLog("Unable to create the Logfile directory. Debugging is turned off",
-                    "Skyline Converter Monitor ", ConverterEnums.ErrLogType.Err);
+                    "Skyline Converter Monitor ", ConverterEnums.ErrLogType.Error);
                 _debugMode = false;
             }
 
@@ -266,7 +266,7 @@ namespace ConverterMonitor
 
             var loops = 0;
 
-            var result = DbOperation.UnknownError;
+            var result = DbOperation.Error;
             var connEstablished = false;
 
             while (loops < 30)
@@ -313,8 +313,8 @@ namespace ConverterMonitor
         }
 
         /// <summary>
-        /// Only NotExist and NoConnection stop the service here; any other result, including
-        /// UnknownError after all retries fail, carries on to the Status table check.
+        /// Only DatabaseNotExists and Error stop the service here; any other result carries on to
+        /// the Status table check.
         /// </summary>
         private void bw_ConnectToSQLCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -322,13 +322,13 @@ namespace ConverterMonitor
 
             switch (result)
             {
-                case DbOperation.NotExist:
+                case DbOperation.DatabaseNotExists:
                 {
                     ErrorLog("The database does not exist", "bw_ConnectToSQLCompleted");
                     StopService("The database does not exist");
                     return;
                 }
-                case DbOperation.NoConnection:
+                case DbOperation.Error:
                 {
                     var msg = "Unable to connect to the SQL server instance: " + _instance;
                     ErrorLog(msg + "\n\n", "bw_ConnectToSQLCompleted");
