@@ -367,18 +367,7 @@ namespace Zalrivex.Skyline.Converter.Common
 
         public static bool ClearJobsTable(EntitiesModel context, out string message)
         {
-            message = string.Empty;
-            try
-            {
-                context.Delete(context.Jobs);
-                context.SaveChanges();
-                return true;
-            }
-            catch (Exception ex)
-            {
-                message = ex.Message;
-                return false;
-            }
+            return Delete(context, context.Jobs, out message);
         }
 
         public static bool IsJobAssigned(EntitiesModel context, Guid fileGuid)
@@ -402,30 +391,12 @@ namespace Zalrivex.Skyline.Converter.Common
 
         public static bool DeleteJob(EntitiesModel context, Guid jobId)
         {
-            try
-            {
-                context.Delete(context.Jobs.Where(j => j.JobId == jobId));
-                context.SaveChanges();
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return Delete(context, context.Jobs.Where(j => j.JobId == jobId), out string message);
         }
 
         public static bool DeleteAllJobs(EntitiesModel context, Guid pdfConverterId)
         {
-            try
-            {
-                context.Delete(context.Jobs.Where(j => j.PdfConverterId == pdfConverterId));
-                context.SaveChanges();
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            return Delete(context, context.Jobs.Where(j => j.PdfConverterId == pdfConverterId), out string message);
         }
 
         /// <summary>
@@ -497,14 +468,21 @@ namespace Zalrivex.Skyline.Converter.Common
 
         public static bool ClearErrorTable(EntitiesModel context, DateTime before)
         {
+            return Delete(context, context.Errors.Where(e => e.Date < before), out string message);
+        }
+
+        private static bool Delete(EntitiesModel context, IQueryable<object> rows, out string message)
+        {
+            message = string.Empty;
             try
             {
-                context.Delete(context.Errors.Where(e => e.Date < before));
+                context.Delete(rows);
                 context.SaveChanges();
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                message = ex.Message;
                 return false;
             }
         }
