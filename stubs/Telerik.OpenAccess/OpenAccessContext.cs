@@ -47,6 +47,13 @@ namespace Telerik.OpenAccess
         internal MySqlConnection OpenConnection(bool withDatabase = true)
         {
             var builder = new MySqlConnectionStringBuilder(_connectionString);
+            // SQL Server names a port after a comma ("host,3307"); MySqlConnector takes it as a port of its own.
+            int comma = builder.Server.LastIndexOf(',');
+            if (comma > 0 && uint.TryParse(builder.Server.Substring(comma + 1), out uint port))
+            {
+                builder.Server = builder.Server.Substring(0, comma);
+                builder.Port = port;
+            }
             if (!withDatabase)
             {
                 builder.Database = string.Empty;
