@@ -24,8 +24,19 @@ namespace Skyline.Tests
         public static readonly string RepoBin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin"));
         public static readonly string MailFolder = Path.Combine(Path.GetTempPath(), "skyline-tests-mail-" + Process.GetCurrentProcess().Id);
 
+        public static readonly string WebsiteFolder = Path.Combine(Path.GetTempPath(), "skyline-tests-website-" + Process.GetCurrentProcess().Id);
+
         private static Process _mailApi;
         private static int _mailPort;
+        private static Process _website;
+        private static string _websiteUrl;
+
+        static TestEnvironment()
+        {
+            // The programs' log folder is relative ("C:\Skyline\Logfiles"): keep it beside the tests' binaries, out of
+            // the project folder, whose file globs cannot read a name with backslashes.
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        }
 
         public static string ConnectionString =>
             "data source=" + Instance + ";initial catalog=SkylineConverter;persist security info=True;user id=" + User + ";password=" + Password;
@@ -91,10 +102,7 @@ namespace Skyline.Tests
         {
             if (_mailApi == null)
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                _mailPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                _mailPort = FreePort();
                 _mailApi = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(RepoBin, "SendGridApi.exe") + "\" http://127.0.0.1:" + _mailPort + "/ \"" + MailFolder + "\"")
                 {
                     UseShellExecute = false
@@ -111,6 +119,44 @@ namespace Skyline.Tests
                     File.Delete(file);
                 }
             }
+        }
+
+        /// <summary>
+        /// Starts the website stand-in once, forgets what it recorded, and gives its URL (http://127.0.0.1:port).
+        /// </summary>
+        public static string StartWebsite()
+        {
+            if (_website == null)
+            {
+                _websiteUrl = "http://127.0.0.1:" + FreePort();
+                _website = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(RepoBin, "SkylineWebsite.exe") + "\" " + _websiteUrl + "/ \"" + WebsiteFolder + "\"")
+                {
+                    UseShellExecute = false
+                });
+                AppDomain.CurrentDomain.ProcessExit += (s, e) => _website.Kill();
+                Thread.Sleep(1500);
+            }
+            File.Delete(Path.Combine(WebsiteFolder, "calls.log"));
+            File.Delete(Path.Combine(WebsiteFolder, "colour-sites.txt"));
+            return _websiteUrl;
+        }
+
+        /// <summary>
+        /// The calls the website stand-in recorded, one line each.
+        /// </summary>
+        public static string[] WebsiteCalls()
+        {
+            string path = Path.Combine(WebsiteFolder, "calls.log");
+            return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         /// <summary>
