@@ -1,5 +1,3 @@
-using Zalrivex.Skyline.Analytics.Common;
-using Zalrivex.Skyline.Converter.App.Common;
 using Zalrivex.Skyline.Converter.App.WebService;
 using Zalrivex.Skyline.Converter.Common;
 using Zalrivex.Skyline.Converter.SendGrid;
@@ -760,7 +758,7 @@ namespace Zalrivex.Skyline.Converter.App
             {
                 stage = 1;
                 DebugLog("Setting up Neevia Converter");
-                var Converter = (docConverter)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("01DFEFEE-D2DA-4F55-AA57-746A3DFB3151")));
+                var Converter = new docConverter();
                 // _neeviaTimeout is in minutes. For example, 5 gives 300 seconds, used both as the
                 // parser timeout and as the limit of the polling loop below.
                 int neeviaTimeout = _neeviaTimeout * 60;

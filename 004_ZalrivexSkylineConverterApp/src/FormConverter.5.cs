@@ -734,7 +734,7 @@ namespace Zalrivex.Skyline.Converter.App
             SaveFileDialog saveDialog = new SaveFileDialog();
             exporter.FileExtension = "csv";
             // spool filename is always the same
-            string filename = @"C:\Skyline\Logfiles\ExportedError";
+            string filename = Path.Combine(@"C:\Skyline\Logfiles", "ExportedError");
             exporter.RunExport(filename);
             MessageBox.Show("Errors exported to C:\\Skyline\\Logfiles\\ExportedError.csv",  "Export Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

@@ -5,7 +5,6 @@ using Zalrivex.Skyline.Converter.Common;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using System.Web.Services.Discovery;
-using Zalrivex.Shared;
 using Ghostscript.NET.Rasterizer;
 
 namespace Zalrivex.Skyline.Converter.App

@@ -8,8 +8,6 @@ using Telerik.OpenAccess;
 using SendGrid.Helpers.Mail;
 using SendGrid;
 using RedGate.SQLCompare.Engine;
-using RedGate.Shared.SQL;
-using Zalrivex.Skyline.Converter.App.Properties;
 using System.Web;
 using HttpUtility = System.Web.HttpUtility;
 

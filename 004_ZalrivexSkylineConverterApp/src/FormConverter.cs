@@ -483,7 +483,7 @@ namespace Zalrivex.Skyline.Converter.App
 					UxLabelConnected.ForeColor = Color.White;
 					UxButtonSQLtest.Enabled = true;
 					break;
-				case DbOperation.NotExisting:
+				case DbOperation.DatabaseNotExists:
 					ErrorLog("The database does not exist", "bw_ConnectToSQLCompleted");
 					using (FrmDbUpdate frmDbUpdate = new FrmDbUpdate(_instance, _username, _password))
 					{
@@ -574,7 +574,7 @@ namespace Zalrivex.Skyline.Converter.App
 
 					string snapshotFilePathAndName = Path.Combine(Application.StartupPath,"SkylineConverter.snp");
 					// Same folder and file name as the debug log set up in Form1_Load.
-					var logFile = @"C:\Skyline\Logfiles\ConverterService.txt";
+					var logFile = Path.Combine(@"C:\Skyline\Logfiles", "ConverterService.txt");
 					var changed = 0; var res = 0;
 					
 					// Without the snapshot file beside the executable, changed stays 0 and the

@@ -769,7 +769,7 @@ namespace Zalrivex.Skyline.Converter.App
                 {
                     // A missing PATH value throws on ToString and ends in the catch, which exits.
                     // For example, PATH "D:\Neevia" gives "D:\Neevia\DEF_FOLDERS\IN".
-                    _neeviaInFolder = Path.Combine(pPS.GetValue("PATH").ToString(), "DEF_FOLDERS\\IN");
+                    _neeviaInFolder = Path.Combine(pPS.GetValue("PATH").ToString(), "DEF_FOLDERS", "IN");
                     DebugLog("neevia IN Folder= " + _neeviaInFolder);
                     if (!Directory.Exists(_neeviaInFolder))
                     {
@@ -780,7 +780,7 @@ namespace Zalrivex.Skyline.Converter.App
 
                     UxTextBoxNeeviaInDir.Text = _neeviaInFolder;
 
-                    _neeviaErrorFolder = Path.Combine(pPS.GetValue("PATH").ToString(), "DEF_FOLDERS\\ERROR");
+                    _neeviaErrorFolder = Path.Combine(pPS.GetValue("PATH").ToString(), "DEF_FOLDERS", "ERROR");
                     if (!Directory.Exists(_neeviaErrorFolder))
                     {
                         ErrorLog("Unable to find the Neevia Error Folder: " + _neeviaErrorFolder, "Fatal error: GetNeeviaPath");

@@ -461,10 +461,21 @@ namespace Zalrivex.Skyline.Converter.Common
 
         #region Errors
 
+        /// <summary>
+        /// Adds the error row. Callers log the error to their file first, so a database that cannot be reached (or
+        /// does not exist yet) only loses the row: logging an error never throws.
+        /// </summary>
         public static void AddError(EntitiesModel context, Error error)
         {
-            context.Add(error);
-            context.SaveChanges();
+            try
+            {
+                context.Add(error);
+                context.SaveChanges();
+            }
+            catch (Exception)
+            {
+                // The row is lost; the text log has the error.
+            }
         }
 
         public static IQueryable<object> GetErrors(EntitiesModel context, DateTime fromDate)

@@ -234,7 +234,7 @@ namespace Telerik.OpenAccess
             using (var connection = OpenConnection())
             using (var command = new MySqlCommand(commandText, connection))
             {
-                command.Parameters.AddRange(parameters);
+                AddParameters(command, parameters);
                 return (T)Coerce(command.ExecuteScalar(), typeof(T));
             }
         }
@@ -244,8 +244,17 @@ namespace Telerik.OpenAccess
             using (var connection = OpenConnection())
             using (var command = new MySqlCommand(commandText, connection))
             {
-                command.Parameters.AddRange(parameters);
+                AddParameters(command, parameters);
                 return command.ExecuteNonQuery();
+            }
+        }
+
+        // Any DbParameter (such as the SqlParameter of code written for SQL Server) hands on its name and value.
+        private static void AddParameters(MySqlCommand command, DbParameter[] parameters)
+        {
+            foreach (var parameter in parameters)
+            {
+                command.Parameters.AddWithValue(parameter.ParameterName, parameter.Value);
             }
         }
 
