@@ -51,14 +51,22 @@ namespace Skyline.Tests
             return host;
         }
 
-        public AppForm()
+        /// <summary>
+        /// What Neevia's install leaves: its folders and the registry key that names them.
+        /// </summary>
+        public static void InstallNeevia(string folder)
         {
-            Directory.CreateDirectory(Path.Combine(Neevia, "DEF_FOLDERS", "IN"));
-            Directory.CreateDirectory(Path.Combine(Neevia, "DEF_FOLDERS", "ERROR"));
+            Directory.CreateDirectory(Path.Combine(folder, "DEF_FOLDERS", "IN"));
+            Directory.CreateDirectory(Path.Combine(folder, "DEF_FOLDERS", "ERROR"));
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Neevia.Com\docConverterPro"))
             {
-                key.SetValue("PATH", Neevia);
+                key.SetValue("PATH", folder);
             }
+        }
+
+        public AppForm()
+        {
+            InstallNeevia(Neevia);
             // A new process starts with the statics at their defaults.
             foreach (var field in Type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
             {
@@ -98,11 +106,11 @@ namespace Skyline.Tests
             }
         }
 
-        public string Said(int index = -1)
+        public string Said()
         {
             lock (Messages)
             {
-                return Messages.Count == 0 ? null : Messages[index < 0 ? Messages.Count + index : index];
+                return Messages.LastOrDefault();
             }
         }
 
@@ -119,21 +127,19 @@ namespace Skyline.Tests
         public void Enter(string control, string text) => Ui(() => Get<Control>(control).Text = text);
 
         /// <summary>
-        /// Calls one of the form's handlers or methods on the form's thread, as a click or the code would.
+        /// Calls one of the form's click handlers on the form's thread, as a click does.
         /// </summary>
-        public object Call(string method, params object[] arguments)
+        public void Click(string handler)
         {
             try
             {
-                return Ui(() => Type.GetMethod(method, Any).Invoke(Form, arguments));
+                Ui(() => Type.GetMethod(handler, Any).Invoke(Form, new object[] { null, EventArgs.Empty }));
             }
             catch (TargetInvocationException ex)
             {
                 throw ex.InnerException;
             }
         }
-
-        public void Click(string handler) => Call(handler, null, EventArgs.Empty);
 
         public void WaitFor(Func<bool> condition, int seconds = 60)
         {
@@ -143,7 +149,7 @@ namespace Skyline.Tests
             }
             catch (Exception)
             {
-                throw new Exception("Timed out; the form said: " + string.Join(" | ", Messages) + " label " + Text("UxLabelConnected") + " dc " + Text("UxTextBoxDCStartStatus") + " pdf " + Text("UxTextBoxPdfConverterStatus") + " conv " + Text("UxTextBoxConversions"));
+                throw new Exception("Timed out; the form said: " + string.Join(" | ", Messages));
             }
         }
 
@@ -153,7 +159,7 @@ namespace Skyline.Tests
         public string Connect()
         {
             Click("UxButtonSQLtest_Click");
-            WaitFor(() => Get<Control>("UxLabelConnected").Text != "Connecting..." && Get<Control>("UxButtonSQLtest").Enabled);
+            WaitFor(() => Get<Control>("UxLabelConnected").Text != "Connecting...");
             return Text("UxLabelConnected");
         }
 
@@ -165,17 +171,17 @@ namespace Skyline.Tests
 
         public void Close(bool goOffline)
         {
+            var jobTimer = Get<System.Timers.Timer>("_timer");
+            if (jobTimer != null && Get<Guid>("_PdfConverterId") != Guid.Empty)
+            {
+                // A conversion in hand keeps the job timer stopped until it has handed the converter back.
+                jobTimer.Interval = int.MaxValue;
+                ServiceRun.WaitFor(() => jobTimer.Enabled, 120);
+            }
             Ui(() =>
             {
-                foreach (var field in Type.GetFields(Any).Where(f => f.FieldType == typeof(System.Timers.Timer)))
-                {
-                    var timer = (System.Timers.Timer)field.GetValue(Form);
-                    if (timer != null)
-                    {
-                        timer.Interval = int.MaxValue;
-                        timer.Stop();
-                    }
-                }
+                Get<System.Timers.Timer>("_timer")?.Stop();
+                Get<System.Timers.Timer>("_timerWatchdog")?.Stop();
                 Get<System.Windows.Forms.Timer>("_timerRefresh").Stop();
                 if (!goOffline)
                 {

@@ -576,14 +576,14 @@ namespace Zalrivex.Skyline.Converter.App
                 FileInfo fileInfo = null;
 
                 // When both a PDF and a ZIP exist, the ZIP is checked second and its size wins.
-                if (File.Exists(_node.Path + "\\" + _job.Guid +".pdf"))
+                if (File.Exists(Path.Combine(_node.Path, _job.Guid + ".pdf")))
                 {
-                    fileInfo = new FileInfo(_node.Path + "\\" + _job.Guid + ".pdf");
+                    fileInfo = new FileInfo(Path.Combine(_node.Path, _job.Guid + ".pdf"));
                 }
 
-                if (File.Exists(_node.Path + "\\" + _job.Guid + ".zip"))
+                if (File.Exists(Path.Combine(_node.Path, _job.Guid + ".zip")))
                 {
-                    fileInfo = new FileInfo(_node.Path + "\\" + _job.Guid + ".zip");
+                    fileInfo = new FileInfo(Path.Combine(_node.Path, _job.Guid + ".zip"));
                 }
 
                 // A file over int.MaxValue bytes (about 2 GB) makes Convert.ToInt32 throw
@@ -591,7 +591,7 @@ namespace Zalrivex.Skyline.Converter.App
                 if (fileInfo != null)
                     return Convert.ToInt32(fileInfo.Length);
 
-                DebugLog("! GetFileSize: Unable to get the file size of " + _node.Path + "\\" + _job.Guid);
+                DebugLog("! GetFileSize: Unable to get the file size of " + Path.Combine(_node.Path, _job.Guid.ToString()));
 
                 return 0;
             }
@@ -883,7 +883,7 @@ namespace Zalrivex.Skyline.Converter.App
 
         public int GetPageCount()
         {
-            string sourcePath = _node.Path + "\\" + _job.Guid +".pdf";
+            string sourcePath = Path.Combine(_node.Path, _job.Guid + ".pdf");
 
             if (!File.Exists(sourcePath))
                 return 0;

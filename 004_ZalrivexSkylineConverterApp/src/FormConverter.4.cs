@@ -222,11 +222,11 @@ namespace Zalrivex.Skyline.Converter.App
                     // the server throws, and the catch only logs it.
                     if (File.Exists(Path.Combine(_node.Path, "00001.jpg")))
                     {
-                        File.Copy(Path.Combine(_node.Path, "00001.jpg"), Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, "00001.jpg"));
+                        File.Copy(Path.Combine(_node.Path, "00001.jpg"), Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "00001.jpg"));
                     }
                     if (File.Exists(Path.Combine(_node.Path, "00001.jpeg")))
                     {
-                        File.Copy(Path.Combine(_node.Path, "00001.jpeg"), Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, "00001.jpeg"));
+                        File.Copy(Path.Combine(_node.Path, "00001.jpeg"), Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "00001.jpeg"));
                     }
                 }
                 catch (Exception exp)
@@ -295,7 +295,7 @@ namespace Zalrivex.Skyline.Converter.App
                         }
                         // File.Move throws if the target exists or the job folder is missing; the
                         // catch then returns false and leaves the rest of the files unmoved.
-                        File.Move(file1.FullName, Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, file1.Name));
+                        File.Move(file1.FullName, Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), file1.Name));
                     }
                 }
             }
@@ -316,9 +316,9 @@ namespace Zalrivex.Skyline.Converter.App
             {
                 // The full PDF is copied only when the server does not already have it, so a rerun
                 // does not throw on File.Copy.
-                if (File.Exists(Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, _job.Guid.ToString() + ".pdf")) == false)
+                if (File.Exists(Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), _job.Guid.ToString() + ".pdf")) == false)
                 {
-                    File.Copy(Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf"), Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, _job.Guid.ToString() + ".pdf"));
+                    File.Copy(Path.Combine(_node.Path, _job.Guid.ToString() + ".pdf"), Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), _job.Guid.ToString() + ".pdf"));
                 }
             }
             catch (Exception exp)
@@ -456,7 +456,7 @@ namespace Zalrivex.Skyline.Converter.App
                 {
                     // Only the preview subfolder is created in this method; the job folder under
                     // DocumentsFolder must already exist for File.Copy to succeed.
-                    copyFilename = Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, _job.Guid.ToString() + ".pdf");
+                    copyFilename = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), _job.Guid.ToString() + ".pdf");
                     DebugLog("Copying PDF file to the server: " + copyFilename);
                 }
                 else
@@ -470,7 +470,7 @@ namespace Zalrivex.Skyline.Converter.App
 
                     if (File.Exists(localFilename))
                     {
-                        copyFilename = Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, _job.Guid.ToString() + ".zip");
+                        copyFilename = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), _job.Guid.ToString() + ".zip");
                         DebugLog("Copying ZIP file to the server: " + copyFilename);
                     }
                     else
@@ -507,7 +507,7 @@ namespace Zalrivex.Skyline.Converter.App
                 localFilename = Path.Combine(_node.Path, "00001.jpg");
                 DebugLog("Thumbnail image name: " + localFilename);
 
-                copyFilename = Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, "00001.jpg");
+                copyFilename = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "00001.jpg");
                 DebugLog("Copying small jpg thumbnail to the server: " + copyFilename);
                 if (File.Exists(copyFilename))
                 {
@@ -534,7 +534,7 @@ namespace Zalrivex.Skyline.Converter.App
                 string copyDir = Path.Combine(_node.Path, "Preview");
                 if (Directory.Exists(copyDir))
                 {
-                    string fromDir = Path.Combine(_skylineInstance.DocumentsFolder + @"\" + _job.Guid, "preview");
+                    string fromDir = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "preview");
                     if (!Directory.Exists(fromDir))
                     {
                         Directory.CreateDirectory(fromDir);
@@ -554,9 +554,8 @@ namespace Zalrivex.Skyline.Converter.App
                 string filepath = Path.Combine(_node.Path, "InkCoverage.xml");
                 if (File.Exists(filepath))
                 {
-                    // This is the same job folder as above, built with Path.Combine instead of
-                    // string concatenation. A second copy for the same job throws, and the catch
-                    // reports section 6.
+                    // This is the same job folder as above. A second copy for the same job throws,
+                    // and the catch reports section 6.
                     string fromDir = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString());
                     File.Copy(filepath, Path.Combine(fromDir, "InkCoverage.xml"));
                 }
