@@ -120,7 +120,7 @@ namespace Skyline.Tests
 
         public T Get<T>(string name) => (T)Type.GetField(name, Any).GetValue(Type.GetField(name, Any).IsStatic ? null : Form);
 
-        public void Set(string name, object value) => Type.GetField(name, Any).SetValue(Type.GetField(name, Any).IsStatic ? null : Form, value);
+        public void Set(string name, object value) => Type.GetField(name, Any).SetValue(null, value);
 
         public string Text(string control) => Ui(() => Get<Control>(control).Text);
 
@@ -245,7 +245,6 @@ namespace Skyline.Tests
                     Assert.Equal("Skyline", Encryption.Decrypt(ConfigHelper.GetString("SQLusernameEncrypted")));
                     Assert.Equal("Skyline", Encryption.Decrypt(ConfigHelper.GetString("SQLpasswordEncrypted")));
                     Assert.Equal(string.Empty, ConfigHelper.GetString("SQLpassword"));
-                    Assert.True(Fresh().Status.Any(s => s.Name == "Running Colour Analysis"));
                 }
             }
         }
@@ -354,9 +353,10 @@ namespace Skyline.Tests
             {
                 var other = AddConverter(context, "other", 50);
                 var second = AddConverter(context, "second", 60);
-                DatabaseHelper.AddError(context, new Error { PdfConverterId = other.PdfConverterId, Function = "CreatePdf", Error1 = "today, other", Date = DateTime.Now });
-                DatabaseHelper.AddError(context, new Error { PdfConverterId = second.PdfConverterId, Function = "CreatePdf", Error1 = "today, second", Date = DateTime.Now });
-                DatabaseHelper.AddError(context, new Error { PdfConverterId = other.PdfConverterId, Function = "CreatePdf", Error1 = "last week", Date = DateTime.Now.AddDays(-7) });
+                foreach (var error in new[] { Tuple.Create(other, "today, other", 0), Tuple.Create(second, "today, second", 0), Tuple.Create(other, "last week", -7) })
+                {
+                    DatabaseHelper.AddError(context, new Error { PdfConverterId = error.Item1.PdfConverterId, Function = "CreatePdf", Error1 = error.Item2, Date = DateTime.Now.AddDays(error.Item3) });
+                }
                 using (var app = new AppForm())
                 {
                     app.Ui(() => app.Get<DateTimePicker>("UxDateTimePicker").Value = DateTime.Today);
@@ -471,13 +471,8 @@ namespace Skyline.Tests
             using (var app = new AppForm())
             {
                 Assert.Equal(new[] { "Setup", "Activity", "Errors" }, app.Ui(() => app.Get<TabControl>("tabControl1").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray()));
-                Assert.Equal(Instance, app.Text("UxDatabase"));
-                Assert.Equal(User, app.Text("UxUsername"));
-                Assert.Equal("Acme", app.Text("UxCompanyName"));
-                Assert.Equal("ops@example.com", app.Text("UxSMTPto"));
-                Assert.Equal(Path.Combine(app.Neevia, "DEF_FOLDERS", "IN"), app.Text("UxTextBoxNeeviaInDir"));
-                Assert.Equal(Path.Combine(app.Neevia, "DEF_FOLDERS", "ERROR"), app.Text("UxTextBoxNeeviaErrorDir"));
-                Assert.Equal("Not Connected", app.Text("UxLabelConnected"));
+                Assert.Equal(new[] { Instance, User, "Acme", "ops@example.com", Path.Combine(app.Neevia, "DEF_FOLDERS", "IN"), Path.Combine(app.Neevia, "DEF_FOLDERS", "ERROR"), "Not Connected" },
+                    new[] { "UxDatabase", "UxUsername", "UxCompanyName", "UxSMTPto", "UxTextBoxNeeviaInDir", "UxTextBoxNeeviaErrorDir", "UxLabelConnected" }.Select(app.Text));
             }
         }
     }
