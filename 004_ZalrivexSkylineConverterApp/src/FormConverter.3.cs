@@ -1,5 +1,3 @@
-using Zalrivex.Skyline.Analytics.Common;
-using Zalrivex.Skyline.Converter.App.Common;
 using Zalrivex.Skyline.Converter.App.WebService;
 using Zalrivex.Skyline.Converter.Common;
 using Zalrivex.Skyline.Converter.SendGrid;
@@ -578,14 +576,14 @@ namespace Zalrivex.Skyline.Converter.App
                 FileInfo fileInfo = null;
 
                 // When both a PDF and a ZIP exist, the ZIP is checked second and its size wins.
-                if (File.Exists(_node.Path + "\\" + _job.Guid +".pdf"))
+                if (File.Exists(Path.Combine(_node.Path, _job.Guid + ".pdf")))
                 {
-                    fileInfo = new FileInfo(_node.Path + "\\" + _job.Guid + ".pdf");
+                    fileInfo = new FileInfo(Path.Combine(_node.Path, _job.Guid + ".pdf"));
                 }
 
-                if (File.Exists(_node.Path + "\\" + _job.Guid + ".zip"))
+                if (File.Exists(Path.Combine(_node.Path, _job.Guid + ".zip")))
                 {
-                    fileInfo = new FileInfo(_node.Path + "\\" + _job.Guid + ".zip");
+                    fileInfo = new FileInfo(Path.Combine(_node.Path, _job.Guid + ".zip"));
                 }
 
                 // A file over int.MaxValue bytes (about 2 GB) makes Convert.ToInt32 throw
@@ -593,7 +591,7 @@ namespace Zalrivex.Skyline.Converter.App
                 if (fileInfo != null)
                     return Convert.ToInt32(fileInfo.Length);
 
-                DebugLog("! GetFileSize: Unable to get the file size of " + _node.Path + "\\" + _job.Guid);
+                DebugLog("! GetFileSize: Unable to get the file size of " + Path.Combine(_node.Path, _job.Guid.ToString()));
 
                 return 0;
             }
@@ -760,7 +758,7 @@ namespace Zalrivex.Skyline.Converter.App
             {
                 stage = 1;
                 DebugLog("Setting up Neevia Converter");
-                var Converter = (docConverter)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("01DFEFEE-D2DA-4F55-AA57-746A3DFB3151")));
+                var Converter = new docConverter();
                 // _neeviaTimeout is in minutes. For example, 5 gives 300 seconds, used both as the
                 // parser timeout and as the limit of the polling loop below.
                 int neeviaTimeout = _neeviaTimeout * 60;
@@ -885,7 +883,7 @@ namespace Zalrivex.Skyline.Converter.App
 
         public int GetPageCount()
         {
-            string sourcePath = _node.Path + "\\" + _job.Guid +".pdf";
+            string sourcePath = Path.Combine(_node.Path, _job.Guid + ".pdf");
 
             if (!File.Exists(sourcePath))
                 return 0;
