@@ -113,22 +113,14 @@ namespace Zalrivex.Skyline.Converter.Common
         /// </summary>
         public static bool CheckStatuses(EntitiesModel context, out string error)
         {
-            error = string.Empty;
-            try
+            return Save(context, () =>
             {
                 var present = context.Status.Select(s => s.Name).ToList();
                 foreach (var name in StatusNames.Where(n => !present.Contains(n)))
                 {
                     context.Add(new Status { StatusId = Guid.NewGuid(), Name = name });
                 }
-                context.SaveChanges();
-                return true;
-            }
-            catch (Exception ex)
-            {
-                error = ex.Message;
-                return false;
-            }
+            }, out error);
         }
 
         public static Guid GetStatusId(string statusName, EntitiesModel context)
@@ -211,21 +203,13 @@ namespace Zalrivex.Skyline.Converter.Common
 
         public static bool ClearPdfConvertersStartTime(EntitiesModel context, out string message)
         {
-            message = string.Empty;
-            try
+            return Save(context, () =>
             {
                 foreach (var converter in context.PdfConverters)
                 {
                     converter.StartTime = null;
                 }
-                context.SaveChanges();
-                return true;
-            }
-            catch (Exception ex)
-            {
-                message = ex.Message;
-                return false;
-            }
+            }, out message);
         }
 
         public static PdfConverter GetNodeDetails(EntitiesModel context, string pcName)
@@ -367,7 +351,7 @@ namespace Zalrivex.Skyline.Converter.Common
 
         public static bool ClearJobsTable(EntitiesModel context, out string message)
         {
-            return Delete(context, context.Jobs, out message);
+            return Save(context, () => context.Delete(context.Jobs), out message);
         }
 
         public static bool IsJobAssigned(EntitiesModel context, Guid fileGuid)
@@ -391,12 +375,12 @@ namespace Zalrivex.Skyline.Converter.Common
 
         public static bool DeleteJob(EntitiesModel context, Guid jobId)
         {
-            return Delete(context, context.Jobs.Where(j => j.JobId == jobId), out string message);
+            return Save(context, () => context.Delete(context.Jobs.Where(j => j.JobId == jobId)), out string message);
         }
 
         public static bool DeleteAllJobs(EntitiesModel context, Guid pdfConverterId)
         {
-            return Delete(context, context.Jobs.Where(j => j.PdfConverterId == pdfConverterId), out string message);
+            return Save(context, () => context.Delete(context.Jobs.Where(j => j.PdfConverterId == pdfConverterId)), out string message);
         }
 
         /// <summary>
@@ -479,15 +463,20 @@ namespace Zalrivex.Skyline.Converter.Common
 
         public static bool ClearErrorTable(EntitiesModel context, DateTime before)
         {
-            return Delete(context, context.Errors.Where(e => e.Date < before), out string message);
+            return Save(context, () => context.Delete(context.Errors.Where(e => e.Date < before)), out string message);
         }
 
-        private static bool Delete(EntitiesModel context, IQueryable<object> rows, out string message)
+        #endregion
+
+        /// <summary>
+        /// Makes the change and saves it; false with the error text when either fails.
+        /// </summary>
+        private static bool Save(EntitiesModel context, Action change, out string message)
         {
             message = string.Empty;
             try
             {
-                context.Delete(rows);
+                change();
                 context.SaveChanges();
                 return true;
             }
@@ -497,7 +486,5 @@ namespace Zalrivex.Skyline.Converter.Common
                 return false;
             }
         }
-
-        #endregion
     }
 }

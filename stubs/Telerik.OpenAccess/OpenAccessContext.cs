@@ -85,8 +85,8 @@ namespace Telerik.OpenAccess
                 {
                     while (reader.Read())
                     {
-                        var key = reader[KeyName(type)];
-                        object entity = _tracked.Keys.FirstOrDefault(e => e.GetType() == type && Equals(KeyOf(e), Coerce(key, typeof(Guid))));
+                        var key = Coerce(reader[KeyName(type)], typeof(Guid));
+                        object entity = _tracked.Keys.FirstOrDefault(e => e.GetType() == type && Equals(KeyOf(e), key));
                         bool changed = entity != null && IsChanged(entity);
                         if (entity == null)
                         {
@@ -113,7 +113,8 @@ namespace Telerik.OpenAccess
                 }
 
                 // Navigation properties are filled from their <Name>Id column.
-                foreach (var navigation in type.GetProperties().Where(p => EntityTypes.Contains(p.PropertyType)))
+                var entityTypes = EntityTypes.ToList();
+                foreach (var navigation in type.GetProperties().Where(p => entityTypes.Contains(p.PropertyType)))
                 {
                     var idProperty = type.GetProperty(navigation.Name + "Id");
                     if (idProperty == null)
