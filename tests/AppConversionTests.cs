@@ -18,39 +18,10 @@ namespace Skyline.Tests
     public class AppConversionTests
     {
         private const string Scheduler = "Zalrivex.Skyline.Converter.MasterService.MasterService, Zalrivex.Skyline.Converter.MasterService";
-        private static readonly string WebsiteData = Path.Combine(Path.GetTempPath(), "skyline-tests-website-" + Process.GetCurrentProcess().Id);
-        private static string _websiteUrl;
-
-        private static string Website()
-        {
-            if (_websiteUrl == null)
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                _websiteUrl = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                var website = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(RepoBin, "SkylineWebsite.exe") + "\" " + _websiteUrl + "/ \"" + WebsiteData + "\"") { UseShellExecute = false });
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => website.Kill();
-                Thread.Sleep(1500);
-            }
-            return _websiteUrl;
-        }
-
-        /// <summary>
-        /// The statuses the website was given for the document, in order.
-        /// </summary>
-        private static string[] Statuses(Guid document)
-        {
-            string calls = Path.Combine(WebsiteData, "calls.log");
-            return File.Exists(calls)
-                ? File.ReadAllLines(calls).Where(l => l.Contains("DocumentStatusChange\tdocumentId=" + document)).Select(l => l.Split('\t').Single(f => f.StartsWith("status=")).Substring(7)).ToArray()
-                : new string[0];
-        }
-
         private static SkylineInstance Registered(EntitiesModel context)
         {
             var site = AddWebsite(context, "site", NewFolder());
-            site.SkylineUrl = Website();
+            site.SkylineUrl = StartWebsite();
             context.SaveChanges();
             AddConverter(context, Environment.MachineName, 10);
             ClearLog("ConverterService.txt");
@@ -97,7 +68,7 @@ namespace Skyline.Tests
             using (var context = AppTests.Database())
             {
                 var site = Registered(context);
-                File.WriteAllText(Path.Combine(WebsiteData, "colour-sites.txt"), site.SkylineUrl);
+                File.WriteAllText(Path.Combine(WebsiteFolder, "colour-sites.txt"), site.SkylineUrl);
                 // The Ghostscript library the form looks for in its working directory.
                 Process.Start("ln", "-sf /usr/lib/x86_64-linux-gnu/libgs.so.10 gsdll64.dll").WaitForExit();
                 DebenuPDFLibraryDLL1115.PDFLibrary.UnlockedForTests = true;
@@ -113,13 +84,13 @@ namespace Skyline.Tests
                         string folder = Path.Combine(site.DocumentsFolder, docx.ToString());
                         Assert.True(File.Exists(Path.Combine(folder, "00001.jpg")) && File.Exists(Path.Combine(folder, "InkCoverage.xml")));
                         Assert.NotEmpty(Directory.GetFiles(Path.Combine(folder, "preview")));
-                        Assert.Contains("SaveColourAnalysis\tdocumentId=" + docx, File.ReadAllText(Path.Combine(WebsiteData, "calls.log")));
+                        Assert.Contains("SaveColourAnalysis\tdocumentId=" + docx, File.ReadAllText(Path.Combine(WebsiteFolder, "calls.log")));
                     }
                 }
                 finally
                 {
                     DebenuPDFLibraryDLL1115.PDFLibrary.UnlockedForTests = false;
-                    File.Delete(Path.Combine(WebsiteData, "colour-sites.txt"));
+                    File.Delete(Path.Combine(WebsiteFolder, "colour-sites.txt"));
                 }
             }
         }
@@ -182,12 +153,7 @@ namespace Skyline.Tests
             {
                 var site = Registered(context);
                 AppForm.InstallNeevia(NewFolder());
-                string install = NewFolder();
-                foreach (var file in Directory.GetFiles(RepoBin))
-                {
-                    File.Copy(file, Path.Combine(install, Path.GetFileName(file)));
-                }
-                File.Copy(ConfigHelper.SettingsFile, Path.Combine(install, Path.GetFileName(ConfigHelper.SettingsFile)), true);
+                string install = CopyInstallation(NewFolder());
                 var program = Process.Start(new ProcessStartInfo("mono", Path.Combine(install, "Zalrivex.Skyline.Converter.App.exe")) { UseShellExecute = false, WorkingDirectory = install });
                 try
                 {

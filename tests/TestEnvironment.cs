@@ -155,6 +155,27 @@ namespace Skyline.Tests
         }
 
         /// <summary>
+        /// The DocumentStatusChange calls the website stand-in recorded for a document, in order.
+        /// </summary>
+        public static string[] Calls(Guid guid)
+        {
+            return WebsiteCalls().Where(c => c.Contains("\tDocumentStatusChange\tdocumentId=" + guid + "\t")).ToArray();
+        }
+
+        /// <summary>
+        /// The statuses the website was given for a document, in order.
+        /// </summary>
+        public static string[] Statuses(Guid guid)
+        {
+            return Calls(guid).Select(c => Field(c, "status")).ToArray();
+        }
+
+        public static string Field(string call, string name)
+        {
+            return call.Split('\t').First(f => f.StartsWith(name + "=")).Substring(name.Length + 1);
+        }
+
+        /// <summary>
         /// The calls the website stand-in recorded, one line each.
         /// </summary>
         public static string[] WebsiteCalls()
@@ -193,26 +214,27 @@ namespace Skyline.Tests
         }
 
         /// <summary>
-        /// Runs a service as a user does, under mono-service in the foreground, from a copy of the installation whose
-        /// settings are the tests' settings with the given changes. Returns the working folder once the service has
-        /// ended or the time is up.
+        /// A copy of the installation in the folder, with the tests' settings.
         /// </summary>
-        public static string RunServiceProcess(string program, int seconds, params string[] settingChanges)
+        public static string CopyInstallation(string installation)
         {
-            string folder = NewFolder();
-            string installation = Path.Combine(folder, "bin");
             Directory.CreateDirectory(installation);
             foreach (var file in Directory.GetFiles(RepoBin))
             {
-                File.Copy(file, Path.Combine(installation, Path.GetFileName(file)));
+                File.Copy(file, Path.Combine(installation, Path.GetFileName(file)), true);
             }
-            var settings = XElement.Load(ConfigHelper.SettingsFile);
-            for (int i = 0; i < settingChanges.Length; i += 2)
-            {
-                settings.Elements("add").Where(e => (string)e.Attribute("key") == settingChanges[i]).Remove();
-                settings.Add(new XElement("add", new XAttribute("key", settingChanges[i]), new XAttribute("value", settingChanges[i + 1])));
-            }
-            settings.Save(Path.Combine(installation, Path.GetFileName(ConfigHelper.SettingsFile)));
+            File.Copy(ConfigHelper.SettingsFile, Path.Combine(installation, Path.GetFileName(ConfigHelper.SettingsFile)), true);
+            return installation;
+        }
+
+        /// <summary>
+        /// Runs a service as a user does, under mono-service in the foreground, from a copy of the installation with the
+        /// tests' settings. Returns the working folder once the service has stopped, as it must within the time.
+        /// </summary>
+        public static string RunServiceProcess(string program, int seconds)
+        {
+            string folder = NewFolder();
+            string installation = CopyInstallation(Path.Combine(folder, "bin"));
             var start = new ProcessStartInfo("mono-service", "--no-daemon -d:\"" + folder + "\" -l:\"" + Path.Combine(folder, "service.lock") + "\" \"" + Path.Combine(installation, program) + "\"")
             {
                 UseShellExecute = false
@@ -220,10 +242,12 @@ namespace Skyline.Tests
             start.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Path.Combine(folder, "eventlog");
             using (var service = Process.Start(start))
             {
-                if (!service.WaitForExit(seconds * 1000))
+                bool ended = service.WaitForExit(seconds * 1000);
+                if (!ended)
                 {
                     service.Kill();
                 }
+                Assert.True(ended, program + " did not stop");
             }
             return folder;
         }
