@@ -272,6 +272,28 @@ namespace Skyline.Tests
         }
 
         [Fact]
+        public void TheUpgradeReadsAndChangesTheServerOnThePortTheInstanceNames()
+        {
+            using (var context = Database())
+            {
+                context.ExecuteNonQuery("ALTER TABLE SkylineInstance DROP COLUMN UploadedDriverFolder");
+                context.ExecuteNonQuery("DROP TABLE ConversionHistory");
+                string snapshot = Path.Combine(RepoBin, "SkylineConverter.snp"), log = Path.Combine(NewFolder(), "upgrade.txt");
+                string host = Instance.Split(',')[0];
+
+                // No server listens on port 1, so the comparison fails there instead of reading the default port.
+                Skyline.Upgrade.Classes.RedgateHelper.UpdateDbFromSnapShot(snapshot, host + ",1", "SkylineConverter", User, Password, log, out int result);
+                Assert.Equal(1, result);
+
+                string instance = host + "," + context.ExecuteScalar<int>("SELECT @@port");
+                Assert.Equal(2, Skyline.Upgrade.Classes.RedgateHelper.UpdateDbFromSnapShot(snapshot, instance, "SkylineConverter", User, Password, log, out result));
+                Assert.Equal(0, result);
+                Assert.Equal(new[] { "ConversionHistory", "SkylineInstance" }, Zalrivex.Skyline.Converter.App.Classes.Global.SkylineDiff.Where(d => d.Colour == System.Drawing.Color.Red).Select(d => d.TableName).OrderBy(n => n));
+                Assert.Equal(2, context.ExecuteScalar<int>("SELECT COUNT(*) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND (TABLE_NAME = 'ConversionHistory' AND ORDINAL_POSITION = 1 OR COLUMN_NAME = 'UploadedDriverFolder')"));
+            }
+        }
+
+        [Fact]
         public void ThisPcIsAddedAsAConverterOnAFreePriorityThenChangedAndDeleted()
         {
             using (var context = Database())

@@ -31,9 +31,12 @@ namespace RedGate.SQLCompare.Engine
 
         internal MySqlConnection Open()
         {
+            // SQL Server names a port after a comma ("host,3307"); MySqlConnector takes it as a port of its own.
+            string[] hostAndPort = ServerName.Split(',');
             var builder = new MySqlConnectionStringBuilder
             {
-                Server = ServerName,
+                Server = hostAndPort[0],
+                Port = hostAndPort.Length > 1 ? uint.Parse(hostAndPort[1]) : 3306,
                 Database = DatabaseName,
                 UserID = UserName,
                 Password = Password
