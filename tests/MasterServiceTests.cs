@@ -37,6 +37,9 @@ namespace Skyline.Tests
                 File.SetLastWriteTime(Path.Combine(site.UploadFolder, older + ".docx"), DateTime.Now.AddMinutes(-5));
                 File.WriteAllText(Path.Combine(site.UploadFolder, Guid.NewGuid() + ".txt"), "");
                 File.WriteAllText(Path.Combine(site.UploadFolder, "not-a-guid.docx"), "x");
+                // The oldest file has no dot: it is logged and skipped, and the uploads after it are still handed on.
+                File.WriteAllText(Path.Combine(site.UploadFolder, "uploadnodot"), "x");
+                File.SetLastWriteTime(Path.Combine(site.UploadFolder, "uploadnodot"), DateTime.Now.AddMinutes(-10));
 
                 using (new ServiceRun(Scheduler))
                 using (var check = new EntitiesModel(ConnectionString))

@@ -351,12 +351,12 @@ namespace Zalrivex.Skyline.Converter.MasterService
                     string filename = file.Name;
                     // The cast overflows for files of 2 GB or more.
                     int filesize = (int)file.Length;
-                    // LastIndexOf returns -1 for a name with no dot, which makes Substring throw;
-                    // the inner catch logs it and moves to the next file.
-                    string extn = filename.Substring(filename.LastIndexOf("."));
 
                     try
                     {
+                        // LastIndexOf returns -1 for a name with no dot, which makes Substring throw;
+                        // the inner catch logs it and moves to the next file.
+                        string extn = filename.Substring(filename.LastIndexOf("."));
                         // The name before the last dot must be a Guid; any other name throws and
                         // is logged and skipped on every tick.
                         Guid fileGuid = new Guid(filename.Substring(0, filename.LastIndexOf(".")));
