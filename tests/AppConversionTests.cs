@@ -70,7 +70,7 @@ namespace Skyline.Tests
                 var site = Registered(context);
                 File.WriteAllText(Path.Combine(WebsiteFolder, "colour-sites.txt"), site.SkylineUrl);
                 // The Ghostscript library the form looks for in its working directory.
-                Process.Start("ln", "-sf /usr/lib/x86_64-linux-gnu/libgs.so.10 gsdll64.dll").WaitForExit();
+                Process.Start("sh", "-c \"ln -sf /usr/lib/$(uname -m)-linux-gnu/libgs.so.10 gsdll64.dll\"").WaitForExit();
                 DebenuPDFLibraryDLL1115.PDFLibrary.UnlockedForTests = true;
                 try
                 {
