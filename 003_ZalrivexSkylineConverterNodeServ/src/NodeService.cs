@@ -275,7 +275,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
             string connectionString = e.Argument.ToString();
             SqlConnection conn = new SqlConnection(connectionString);
             // Masks the password before the connection string is written to the debug log.
-            string strippedConnection = connectionString.Replace(_password, "******");
+            string strippedConnection = string.IsNullOrEmpty(_password) ? connectionString : connectionString.Replace(_password, "******");
             DebugLog("Looking for database SkylineConverter using: '" + strippedConnection + "'");
             DbOperation result = DatabaseHelper.CheckDatabaseExists(conn, "SkylineConverter");
             e.Result = result;
@@ -407,7 +407,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     atStage = 3;
                     // Writes and deletes test.txt to prove full access. The service cannot convert
                     // anything without write and delete rights on this folder.
-                    if (!TestDir(_node.Path, true))
+                    if (!TestDir(_node.Path, false))
                     {
                         string fatalError = "Unable to start the PDF Converter because it does not have full access to " + _node.Path;
                         ErrorLog(fatalError, "Fatal Error");
@@ -419,7 +419,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     if (Directory.Exists(tempFolder))
                     {
                         DebugLog("Cleaning up temp upload directory " + tempFolder);
-                        DirectoryInfo dirTempUpload = new DirectoryInfo("tempUpload");
+                        DirectoryInfo dirTempUpload = new DirectoryInfo(tempFolder);
                         try
                         {
                             foreach (FileInfo file in dirTempUpload.GetFiles())
@@ -555,7 +555,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
             }
 
             DebugLog("*** The Watchdog timer kicked in because the Converter was set offline.");
-            error = "The PDF Converter was taken offline while converting document '" + _job.Filename + "' on PC '" + _pcName + "' at URL " + _skylineInstance.SkylineUrl;
+            error = "The PDF Converter was taken offline while converting document '" + _job?.Filename + "' on PC '" + _pcName + "' at URL " + _skylineInstance.SkylineUrl;
             ErrorLog(error, "TimerWatchdog");
             if (_emailErrors) SendEmail("PDF Converter offline", error);
             DebugLog("*** Setting document to Error and restating the PDF Converter ");
@@ -568,6 +568,10 @@ namespace Zalrivex.Skyline.Converter.NodeService
         /// </summary>
         private void RestartConverterAndSetToError()
         {
+            // The watchdog waits while the restart runs, so a restart that outlasts its 2-second
+            // tick is not started a second time.
+            _timerWatchdog.Stop();
+
             // Try to set the documentto Error. This will fail if the user was in the wrong site
             try
             {
@@ -593,6 +597,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
             // Set the Converter Status to Ready
             DebugLog("Setting the PDF Converter status to Ready and putting it back online");
             SetToReady();
+            _timerWatchdog.Start();
         }
 
         /// <summary>
@@ -1462,7 +1467,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
         /// </summary>
         private void DeleteJobAndResetConverter()
         {
-            DatabaseHelper.DeleteJob(dbContext, _job.JobId);
+            if (_job != null) DatabaseHelper.DeleteJob(dbContext, _job.JobId);
             DebugLog("ResetConverter - Killing Office instances");
             string error;
             if (!KillOfficeProgramsNow(out error))
@@ -2032,7 +2037,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 }
 
                 root.Add(new XElement("Page",
-                    new XAttribute("monochrome", pageMonochrome),
+                    new XAttribute("monochrome", isValid && pageMonochrome),
                     new XAttribute("valid", isValid),
                     new XAttribute("black", black),
                     new XAttribute("yellow", yellow),
@@ -2128,6 +2133,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 ImageHelper.ResizeImages(ImageFormat.Jpeg, null, _node, 450, "jpeg");
                 ImageHelper.ResizeImages(ImageFormat.Jpeg, null, _node, 80, "jpg");
 
+                loopcount = 0;
                 while (!File.Exists(Path.Combine(_node.Path, "00001.jpg")))
                 {
                     Thread.Sleep(500);
