@@ -58,6 +58,14 @@ namespace Skyline.Tests
                     Assert.Equal(new[] { "complete" }, Statuses(zip));
                     Assert.True(File.Exists(Path.Combine(site.DocumentsFolder, zip.ToString(), zip + ".zip")));
                     app.WaitFor(() => app.Text("UxTextBoxConversions") == "1" && app.Text("UxTextBoxErrorCount") == "1");
+
+                    // A website URL with no scheme: the form says so and hands the converter back without the job.
+                    ServiceRun.WaitFor(() => app.Get<System.Timers.Timer>("_timer").Enabled, 90);
+                    site.SkylineUrl = "127.0.0.1/site";
+                    context.SaveChanges();
+                    DatabaseHelper.SaveObjectToDb(context, new Job { Guid = Guid.NewGuid(), Filename = "x.docx", FileExtn = ".docx", PdfConverterId = ThisPc().PdfConverterId, SkylineInstanceId = site.SkylineInstanceId, SubmittedDate = DateTime.Now });
+                    ServiceRun.WaitFor(() => !new EntitiesModel(ConnectionString).Jobs.Any() && ThisPc().StatusId == DatabaseHelper.GetStatusId("Ready", context), 90);
+                    Assert.Contains("Skyline URL does not start with http:// or https://", app.Messages);
                 }
             }
         }
@@ -124,6 +132,60 @@ namespace Skyline.Tests
                         ServiceRun.WaitFor(() => Log("ConverterService.txt").Split(new[] { "SetToComplete - Deleting all the jobs" }, StringSplitOptions.None).Length == (offline ? 3 : 2), 90);
                         Assert.Contains("Uploaded file was still not found after 10 seconds: " + Path.Combine(site.UploadFolder, document + ".docx"), Log("ConverterService.txt"));
                     }
+                }
+            }
+        }
+
+        [Fact]
+        public void WithTheConverterServiceRunningTheFormLeavesTheJobToItAndExits()
+        {
+            using (var context = AppTests.Database())
+            {
+                var site = Registered(context);
+                using (var app = new AppForm())
+                {
+                    app.Connect();
+                    app.Ui(() =>
+                    {
+                        // The service's status as the refresh would read it; the exit is kept from ending the tests.
+                        app.Get<System.Windows.Forms.Timer>("_timerRefresh").Stop();
+                        app.Form.FormClosing -= (System.Windows.Forms.FormClosingEventHandler)Delegate.CreateDelegate(typeof(System.Windows.Forms.FormClosingEventHandler), app.Form, "Form1_FormClosing");
+                        app.Form.FormClosing += (s, e) => e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.ApplicationExitCall;
+                    });
+                    app.Set("_pdfConverterServiceRunning", true);
+                    var job = new Job { Guid = Guid.NewGuid(), Filename = "x.docx", FileExtn = ".docx", PdfConverterId = ThisPc().PdfConverterId, SkylineInstanceId = site.SkylineInstanceId, SubmittedDate = DateTime.Now };
+                    DatabaseHelper.SaveObjectToDb(context, job);
+                    ServiceRun.WaitFor(() => app.Said() == "Skyline PDF Converter service is running. Please stop the service manually...");
+                    Thread.Sleep(3000);
+                    Assert.Null(ThisPc().StartTime);
+                    DatabaseHelper.DeleteJob(context, job.JobId);
+                    app.Get<System.Timers.Timer>("_timer").Start();
+                }
+            }
+        }
+
+        [Fact]
+        public void TheWatchdogRestartsATimedOutJobOnceWhileTheRestartOutlastsItsTick()
+        {
+            using (var context = AppTests.Database())
+            {
+                var site = Registered(context);
+                // Telling the website of the error outlasts the watchdog's 2-second tick.
+                site.SkylineUrl = SlowWebsite();
+                context.SaveChanges();
+                using (new ServiceRun(Scheduler))
+                using (var app = new AppForm())
+                {
+                    app.Connect();
+                    var document = Guid.NewGuid();
+                    DatabaseHelper.SaveObjectToDb(context, new Job { Guid = document, Filename = document + ".docx", FileExtn = ".docx", PdfConverterId = ThisPc().PdfConverterId, SkylineInstanceId = site.SkylineInstanceId, SubmittedDate = DateTime.Now });
+                    ServiceRun.WaitFor(() => ThisPc().StartTime != null);
+                    var check = new EntitiesModel(ConnectionString);
+                    check.PdfConverters.Single(c => c.PdfConverterId == ThisPc().PdfConverterId).StartTime = DateTime.Now.AddMinutes(-30);
+                    check.SaveChanges();
+                    // Done once the form itself has given up on the upload.
+                    ServiceRun.WaitFor(() => Log("ConverterService.txt").Contains("Uploaded file was still not found") && app.Get<System.Timers.Timer>("_timer").Enabled, 90);
+                    Assert.Single(Log("ConverterService.txt").Split('\n'), line => line.Contains("*** The PDF Converter has timed out"));
                 }
             }
         }

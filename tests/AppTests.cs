@@ -272,6 +272,36 @@ namespace Skyline.Tests
         }
 
         [Fact]
+        public void AnOldDatabaseTheLoginCannotDropIsLeftAsItIsAndTheProgramExits()
+        {
+            using (var context = Database())
+            using (var app = new AppForm())
+            {
+                AddConverter(context, Environment.MachineName, 10);
+                Assert.Equal("Connected", app.Connect());
+                // A Status table keyed by number, as an old version made it, and a login that may change rows but not drop
+                // the database.
+                context.ExecuteNonQuery("DROP TABLE Status");
+                context.ExecuteNonQuery("CREATE TABLE Status (StatusId INT PRIMARY KEY, Name VARCHAR(50))");
+                context.ExecuteNonQuery("INSERT INTO Status VALUES (1, 'Ready')");
+                foreach (var host in new[] { "localhost", "%" })
+                {
+                    context.ExecuteNonQuery("CREATE USER IF NOT EXISTS 'skyline_rows'@'" + host + "' IDENTIFIED BY 'rows'");
+                    context.ExecuteNonQuery("GRANT SELECT, UPDATE ON SkylineConverter.* TO 'skyline_rows'@'" + host + "'");
+                }
+                app.Enter("UxUsername", "skyline_rows");
+                app.Enter("UxPassword", "rows");
+                // The exit is kept from ending the tests.
+                app.Ui(() => app.Form.FormClosing += (s, e) => e.Cancel = e.CloseReason == CloseReason.ApplicationExitCall);
+                ClearLog("ConverterService.txt");
+                app.Click("UxButtonSQLtest_Click");
+                app.WaitFor(() => app.Said()?.StartsWith("The existing database SkylineConverter needs to be deleted and re-created but an error") == true);
+                Thread.Sleep(2000);
+                Assert.DoesNotContain("SkylineConverter database deleted OK", Log("ConverterService.txt"));
+            }
+        }
+
+        [Fact]
         public void TheUpgradeReadsAndChangesTheServerOnThePortTheInstanceNames()
         {
             using (var context = Database())
@@ -365,6 +395,9 @@ namespace Skyline.Tests
 
                 app.Click("UxButtonDeleteWebsite_Click");
                 Assert.False(Fresh().SkylineInstances.Any());
+                // With the selection cleared, a second click does nothing.
+                app.Ui(() => app.Get<ListBox>("UxListInstances").SelectedIndex = -1);
+                app.Click("UxButtonDeleteWebsite_Click");
             }
         }
 

@@ -184,6 +184,24 @@ namespace Skyline.Tests
             return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
         }
 
+        /// <summary>
+        /// A website that holds each call for 6 seconds and then closes it unanswered; its URL.
+        /// </summary>
+        public static string SlowWebsite()
+        {
+            var website = new TcpListener(IPAddress.Loopback, 0);
+            website.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    var call = website.AcceptTcpClient();
+                    System.Threading.Tasks.Task.Delay(6000).ContinueWith(t => call.Close());
+                }
+            }) { IsBackground = true }.Start();
+            return "http://127.0.0.1:" + ((IPEndPoint)website.LocalEndpoint).Port;
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

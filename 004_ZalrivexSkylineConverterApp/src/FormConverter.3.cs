@@ -272,7 +272,7 @@ namespace Zalrivex.Skyline.Converter.App
         {
             // The timer stays stopped for the whole pass, including every wait and sleep in the
             // conversion, so the next tick cannot start a second job. It is restarted below even
-            // after an exception.
+            // after an exception, but not when the program exits because the service is running.
             _timer.Stop();
 
             // stage records the last step reached, so the error log shows where an exception came
@@ -284,6 +284,7 @@ namespace Zalrivex.Skyline.Converter.App
                 DebugLog("Skyline PDF Converter service is running. Please stop the service manually...");
                 MessageBox.Show("Skyline PDF Converter service is running. Please stop the service manually...", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Application.Exit();
+                return;
             }
 
             try
@@ -352,6 +353,7 @@ namespace Zalrivex.Skyline.Converter.App
             if (!URL.StartsWith("http://") && !URL.StartsWith("https://"))
             {
                 ErrorLog("Skyline URL does not start with http:// or https://", "HandleConversion");
+                SetToComplete();
                 MessageBox.Show("Skyline URL does not start with http:// or https://", "Invalid URL", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }

@@ -93,7 +93,7 @@ namespace Zalrivex.Skyline.Converter.App
                 }
 
                 xDocument.Add(new XElement("Page",
-                    new XAttribute("monochrome", ismono),
+                    new XAttribute("monochrome", valid && ismono),
                     new XAttribute("valid", valid),
                     new XAttribute("black", black),
                     new XAttribute("yellow", yellow),
@@ -205,6 +205,7 @@ namespace Zalrivex.Skyline.Converter.App
 
                 // The single small thumbnail needs copying to the server as, unlike the other preview images, it is not resized once it is copied
                 // First make sure Neevia has finished before copying the thumbnail (which exists but might still be being written to by Neevia)
+                safetyNet = 0;
                 while (File.Exists(Path.Combine(_node.Path, "00001.jpg")) == false)
                 {
                     System.Threading.Thread.Sleep(500);
@@ -702,14 +703,14 @@ namespace Zalrivex.Skyline.Converter.App
             BackgroundWorker bw = new BackgroundWorker();
             bw.DoWork += _bw_SetTestEmail;
             bw.RunWorkerCompleted += _bw_SendTestEmailCompleted;
-            bw.RunWorkerAsync();
+            bw.RunWorkerAsync(UxSMTPto.Text);
         }
 
         private void _bw_SetTestEmail(object sender, DoWorkEventArgs e)
         {
             // Every ';'-separated entry is passed on as typed, including empty entries or entries
             // with spaces.
-            string[] _toEmails = UxSMTPto.Text.Split(';');
+            string[] _toEmails = e.Argument.ToString().Split(';');
 
             foreach (string email in _toEmails)
             {
@@ -721,8 +722,8 @@ namespace Zalrivex.Skyline.Converter.App
         {
             UxButtonTest.Enabled = true;
 
-            // The worker's outcome is not shown here; success or failure can only be seen in the
-            // log file.
+            // The worker's outcome is not shown here; a failure is written to the log file.
+            if (e.Error != null) ErrorLog("Unable to send the test email: " + e.Error.Message, "_bw_SendTestEmailCompleted");
             MessageBox.Show("Check the log file ConverterService.txt for results");
         }
 

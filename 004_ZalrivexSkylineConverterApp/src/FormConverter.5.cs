@@ -219,7 +219,7 @@ namespace Zalrivex.Skyline.Converter.App
         /// </summary>
         private void UxButtonAddWebsite_Click(object sender, EventArgs e)
         {
-            string currentWebsite = UxTextBoxInstanceName.Text;
+            string currentWebsite = UxTextBoxInstanceName.Text.Trim();
             _skyineWebsites = DatabaseHelper.GetSkylineInstances(dbContext);
             string s = (from w in _skyineWebsites where w.Name == currentWebsite select w.Name).FirstOrDefault();
             if (!string.IsNullOrEmpty(s))
@@ -623,6 +623,7 @@ namespace Zalrivex.Skyline.Converter.App
         /// </summary>
         private void UxButtonDeleteWebsite_Click(object sender, EventArgs e)
         {
+            if (UxListInstances.SelectedItem == null) return;
             string websiteName = UxListInstances.SelectedItem.Text;
 
             DialogResult result = MessageBox.Show(

@@ -550,7 +550,10 @@ namespace Zalrivex.Skyline.Converter.App
 							if (msboxRes == DialogResult.Cancel) Environment.Exit(0);
 
 							if (!DeleteSkylineConverterDatabase(_connectionString))
+							{
 								Application.Exit();
+								return;
+							}
 							DebugLog("SkylineConverter database deleted OK. Re-creating it");
 							using (FrmDbUpdate frmDbUpdate2 = new FrmDbUpdate(_instance, _username, _password))
 							{

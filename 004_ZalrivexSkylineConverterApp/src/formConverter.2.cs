@@ -360,6 +360,10 @@ namespace Zalrivex.Skyline.Converter.App
         /// </summary>
         private void RestartConverterAndSetToError()
         {
+            // The watchdog waits while the restart runs, so a restart that outlasts its 2-second
+            // tick is not started a second time.
+            _timerWatchdog.Stop();
+
             // **********************************************
             // Send the status change back to the website
             // **********************************************
@@ -397,6 +401,7 @@ namespace Zalrivex.Skyline.Converter.App
             // The result is not checked here, and SetToReady ends the process if a shutdown was
             // requested.
             SetToReady();
+            _timerWatchdog.Start();
         }
 
         /// <summary>
@@ -683,12 +688,12 @@ namespace Zalrivex.Skyline.Converter.App
                 // ********************************
                 // Get the PDF Converter status
                 // ********************************
-                _dcStartServiceStatus = NeeviaHelper.GetServiceStatus("Skyline PDF Converter");
-                _pdfConverterServiceRunning = IsServiceRunning(_dcStartServiceStatus);
+                _pdfConverterServiceStatus = NeeviaHelper.GetServiceStatus("Skyline PDF Converter");
+                _pdfConverterServiceRunning = IsServiceRunning(_pdfConverterServiceStatus);
                 UxButtonStop.Enabled = _pdfConverterServiceRunning;
 
                 UxTextBoxConversions.Text = _totalConversions.ToString();
-                UxTextBoxPdfConverterStatus.Text = _dcStartServiceStatus;
+                UxTextBoxPdfConverterStatus.Text = _pdfConverterServiceStatus;
                 UxTextBoxErrorCount.Text = _totalErrors.ToString();
 
                 // ********************************
