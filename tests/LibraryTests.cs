@@ -86,6 +86,12 @@ namespace Skyline.Tests
             Assert.True(render.RenameImages(preview));
             Assert.True(File.Exists(Path.Combine(preview, "00001.jpg")));
             Assert.True(File.Exists(Path.Combine(preview, "00002.jpg")));
+            // An unpadded copy beside its padded image is the one removed.
+            byte[] padded = File.ReadAllBytes(Path.Combine(preview, "00001.jpg"));
+            File.WriteAllText(Path.Combine(preview, "1.jpg"), "older copy");
+            Assert.True(render.RenameImages(preview));
+            Assert.Equal(padded, File.ReadAllBytes(Path.Combine(preview, "00001.jpg")));
+            Assert.False(File.Exists(Path.Combine(preview, "1.jpg")));
 
             var node = new PdfConverter { Path = folder };
             Assert.True(ImageHelper.ResizeImages(ImageFormat.Jpeg, null, node, 80, "jpg"));

@@ -49,7 +49,14 @@ namespace Zalrivex.Skyline.Converter.Common
 
         private static void _bwStart_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            DebugLog("Service started");
+            if (e.Result.ToString() == "true")
+            {
+                DebugLog("Service started");
+            }
+            else
+            {
+                DebugLog("!! Unable to start service");
+            }
             DebugLog("");
         }
 
@@ -128,7 +135,14 @@ namespace Zalrivex.Skyline.Converter.Common
         /// </summary>
         private static void _bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            DebugLog("Service restarted");
+            if (e.Result.ToString() == "true")
+            {
+                DebugLog("Service restarted");
+            }
+            else
+            {
+                DebugLog("!! Unable to restart service");
+            }
         }
 
         private static void _bw_DoWork(object sender, DoWorkEventArgs e)
@@ -152,10 +166,12 @@ namespace Zalrivex.Skyline.Converter.Common
                 controller.Start();
                 DebugLog("Waiting for service to start: " + serviceName);
                 controller.WaitForStatus(ServiceControllerStatus.Running);
+                e.Result = "true";
             }
             catch (Exception ex)
             {
                 ErrorLog("Error restarting service " + serviceName + ": " + ex.Message, "_bw_DoWork");
+                e.Result = "false";
             }
         }
 

@@ -30,7 +30,8 @@ namespace Zalrivex.Skyline.Converter.Common
 
         /// <summary>
         /// Kills only processes started more than minutesRunning minutes ago; returns false on the
-        /// first failed kill, leaving later processes untouched.
+        /// first process whose start time cannot be read or that cannot be killed, leaving later
+        /// processes untouched.
         /// </summary>
         public static bool KillProcessByName(string processName, int minutesRunning)
         {
@@ -39,16 +40,16 @@ namespace Zalrivex.Skyline.Converter.Common
 
             foreach (Process process in runningProcesses)
             {
-                if (process.StartTime.AddMinutes(minutesRunning) < DateTime.Now)
+                try
                 {
-                    try
+                    if (process.StartTime.AddMinutes(minutesRunning) < DateTime.Now)
                     {
                         process.Kill();
                     }
-                    catch (Exception)
-                    {
-                        return false;
-                    }
+                }
+                catch (Exception)
+                {
+                    return false;
                 }
             }
 

@@ -31,10 +31,9 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             catch (Exception)
             {
+                pdfLib.RemoveDocument(loadPDF);
                 return false;
             }
-            // Not reached when rendering throws, so the loaded document stays in the library in
-            // that case.
             pdfLib.RemoveDocument(loadPDF);
 
             return x == 1;
@@ -112,7 +111,7 @@ namespace Zalrivex.Skyline.Converter.Common
                     }
                     else
                     {
-                        var deletePath = Path.Combine(imagePath, fileName.TrimStart('0'));
+                        var deletePath = Path.Combine(imagePath, Path.GetFileName(fileName).TrimStart('0'));
                         if (File.Exists(deletePath))
                         {
                             File.Delete(deletePath);

@@ -48,8 +48,11 @@ namespace Zalrivex.Skyline.Converter.Common
                 int millisec1 = Environment.TickCount;
                 TimeSpan timeout = TimeSpan.FromMilliseconds(timeoutMilliseconds);
 
-                controller.Stop();
-                controller.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
+                if (controller.Status != ServiceControllerStatus.Stopped)
+                {
+                    controller.Stop();
+                    controller.WaitForStatus(ServiceControllerStatus.Stopped, timeout);
+                }
 
                 // count the rest of the timeout
                 int millisec2 = Environment.TickCount;
