@@ -259,8 +259,8 @@ namespace ConverterMonitor
             var connectionString = e.Argument.ToString();
             var conn = new SqlConnection(connectionString);
 
-            // Masks the password before logging. If the password is empty, Replace throws instead.
-            var tmpConnStr = connectionString.Replace(_password, "******");
+            // Masks the password before logging; an empty password leaves nothing to mask.
+            var tmpConnStr = string.IsNullOrEmpty(_password) ? connectionString : connectionString.Replace(_password, "******");
 
             DebugLogStartup("Looking for database SkylineConverter using: '" + tmpConnStr + "'");
 
@@ -650,18 +650,17 @@ namespace ConverterMonitor
                       Environment.MachineName + " ,at URL " + _url + " ,site name " + 
                       _siteName + "<br /><br />" + message;
 
-            try
+            // A failure on one recipient is logged, and the addresses after it still get the alert.
+            foreach (var emailTo in _emailTo)
             {
-                // A failure on one recipient ends the loop, so the addresses after it get no mail
-                // for this alert.
-                foreach (var emailTo in _emailTo)
+                try
                 {
                     SendGridEmailHelper.SendEmail(emailTo, subject, message, DateTime.Now);
                 }
-            }
-            catch (Exception e)
-            {
-                DebugLog("!! SendMail: " + e.Message);
+                catch (Exception e)
+                {
+                    ErrorLog("SendMail: " + e.Message, "SendEmail");
+                }
             }
         }
 
