@@ -30,6 +30,17 @@ namespace Skyline.Tests
 
         private static PdfConverter ThisPc() => new EntitiesModel(ConnectionString).PdfConverters.Single(c => c.Name == Environment.MachineName);
 
+        /// <summary>
+        /// A job for this PC, as the scheduler makes it, whose upload has not arrived.
+        /// </summary>
+        private static Job AddJob(EntitiesModel context, SkylineInstance site)
+        {
+            var document = Guid.NewGuid();
+            var job = new Job { Guid = document, Filename = document + ".docx", FileExtn = ".docx", PdfConverterId = ThisPc().PdfConverterId, SkylineInstanceId = site.SkylineInstanceId, SubmittedDate = DateTime.Now };
+            DatabaseHelper.SaveObjectToDb(context, job);
+            return job;
+        }
+
         private static Guid Upload(SkylineInstance site, string extension)
         {
             var document = Guid.NewGuid();
@@ -63,7 +74,7 @@ namespace Skyline.Tests
                     ServiceRun.WaitFor(() => app.Get<System.Timers.Timer>("_timer").Enabled, 90);
                     site.SkylineUrl = "127.0.0.1/site";
                     context.SaveChanges();
-                    DatabaseHelper.SaveObjectToDb(context, new Job { Guid = Guid.NewGuid(), Filename = "x.docx", FileExtn = ".docx", PdfConverterId = ThisPc().PdfConverterId, SkylineInstanceId = site.SkylineInstanceId, SubmittedDate = DateTime.Now });
+                    AddJob(context, site);
                     ServiceRun.WaitFor(() => !new EntitiesModel(ConnectionString).Jobs.Any() && ThisPc().StatusId == DatabaseHelper.GetStatusId("Ready", context), 90);
                     Assert.Contains("Skyline URL does not start with http:// or https://", app.Messages);
                 }
@@ -116,8 +127,7 @@ namespace Skyline.Tests
                     foreach (var offline in new[] { false, true })
                     {
                         // A job whose upload has not arrived yet keeps the form waiting for it.
-                        var document = Guid.NewGuid();
-                        DatabaseHelper.SaveObjectToDb(context, new Job { Guid = document, Filename = document + ".docx", FileExtn = ".docx", PdfConverterId = ThisPc().PdfConverterId, SkylineInstanceId = site.SkylineInstanceId, SubmittedDate = DateTime.Now });
+                        var document = AddJob(context, site).Guid;
                         ServiceRun.WaitFor(() => ThisPc().StartTime != null);
                         var check = new EntitiesModel(ConnectionString);
                         var pc = check.PdfConverters.Single(c => c.PdfConverterId == ThisPc().PdfConverterId);
@@ -153,8 +163,7 @@ namespace Skyline.Tests
                         app.Form.FormClosing += (s, e) => e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.ApplicationExitCall;
                     });
                     app.Set("_pdfConverterServiceRunning", true);
-                    var job = new Job { Guid = Guid.NewGuid(), Filename = "x.docx", FileExtn = ".docx", PdfConverterId = ThisPc().PdfConverterId, SkylineInstanceId = site.SkylineInstanceId, SubmittedDate = DateTime.Now };
-                    DatabaseHelper.SaveObjectToDb(context, job);
+                    var job = AddJob(context, site);
                     ServiceRun.WaitFor(() => app.Said() == "Skyline PDF Converter service is running. Please stop the service manually...");
                     Thread.Sleep(3000);
                     Assert.Null(ThisPc().StartTime);
@@ -177,8 +186,7 @@ namespace Skyline.Tests
                 using (var app = new AppForm())
                 {
                     app.Connect();
-                    var document = Guid.NewGuid();
-                    DatabaseHelper.SaveObjectToDb(context, new Job { Guid = document, Filename = document + ".docx", FileExtn = ".docx", PdfConverterId = ThisPc().PdfConverterId, SkylineInstanceId = site.SkylineInstanceId, SubmittedDate = DateTime.Now });
+                    AddJob(context, site);
                     ServiceRun.WaitFor(() => ThisPc().StartTime != null);
                     var check = new EntitiesModel(ConnectionString);
                     check.PdfConverters.Single(c => c.PdfConverterId == ThisPc().PdfConverterId).StartTime = DateTime.Now.AddMinutes(-30);
