@@ -887,7 +887,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 int retryCount = 0;
                 // Tries to clear the Neevia folders up to 11 times, one second apart, and then
                 // checks one final time.
-                while (!Common.NeeviaHelper.ClearNeevaFolders(_neeviaInFolder))
+                while (!Common.NeeviaHelper.ClearNeeviaFolders(_neeviaInFolder))
                 {
                     retryCount++;
                     DebugLog("Attempting to clear the Neevia folders. Retry: " + retryCount);
@@ -898,7 +898,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     }
                 }
 
-                if (!Common.NeeviaHelper.ClearNeevaFolders(_neeviaInFolder))
+                if (!Common.NeeviaHelper.ClearNeeviaFolders(_neeviaInFolder))
                 {
                     ErrorLog("!!! Unable to clear Neevia folders", "RestartNeeviaService");
                 }
@@ -1231,7 +1231,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                         }
 
                         atStage = 3;
-                        _skylineInstance = DatabaseHelper.GetSkylinInstanceFromJob(dbContext, _job);
+                        _skylineInstance = DatabaseHelper.GetSkylineInstanceFromJob(dbContext, _job);
                         atStage = 4;
 
                         // Clear the Converter folders on the server

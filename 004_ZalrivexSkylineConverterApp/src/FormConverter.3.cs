@@ -318,7 +318,7 @@ namespace Zalrivex.Skyline.Converter.App
                         stage = 3;
                         // _skylineInstance must be set before HandleConversion, which reads its
                         // URL, upload, documents and errors folders.
-                        _skylineInstance = DatabaseHelper.GetSkylinInstanceFromJob(dbContext, _job);
+                        _skylineInstance = DatabaseHelper.GetSkylineInstanceFromJob(dbContext, _job);
 
                         stage = 4;
 

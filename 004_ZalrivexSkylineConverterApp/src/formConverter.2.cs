@@ -882,7 +882,7 @@ namespace Zalrivex.Skyline.Converter.App
                 int clearCounter = 0;
                 // Up to 11 retries, one second apart, then one further attempt below whose result
                 // decides the log entry. Failing to clear is logged but does not stop the restart.
-                while (!NeeviaHelper.ClearNeevaFolders(_neeviaInFolder))
+                while (!NeeviaHelper.ClearNeeviaFolders(_neeviaInFolder))
                 {
                     clearCounter++;
                     DebugLog("Attempting to clear the Neevia folders. Retry: " + clearCounter.ToString());
@@ -892,7 +892,7 @@ namespace Zalrivex.Skyline.Converter.App
                         break;
                     }
                 }
-                if (!NeeviaHelper.ClearNeevaFolders(_neeviaInFolder))
+                if (!NeeviaHelper.ClearNeeviaFolders(_neeviaInFolder))
                     {
                         ErrorLog("!!! Unable to clear Neevia folders", "RestartNeeviaService");
                     }

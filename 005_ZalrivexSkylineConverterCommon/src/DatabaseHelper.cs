@@ -152,7 +152,7 @@ namespace Zalrivex.Skyline.Converter.Common
                 .ToList();
         }
 
-        public static SkylineInstance GetSkylinInstanceFromJob(EntitiesModel context, Job job)
+        public static SkylineInstance GetSkylineInstanceFromJob(EntitiesModel context, Job job)
         {
             return context.SkylineInstances.FirstOrDefault(s => s.SkylineInstanceId == job.SkylineInstanceId);
         }

@@ -21,8 +21,8 @@ namespace Zalrivex.Skyline.Converter.Common
         public static void RestartService(string serviceName)
         {
             BackgroundWorker bw = new BackgroundWorker();
-            bw.DoWork += _bw_DoWork;
-            bw.RunWorkerCompleted += _bw_RunWorkerCompleted;
+            bw.DoWork += _bwRestart_DoWork;
+            bw.RunWorkerCompleted += _bwRestart_RunWorkerCompleted;
             // The service name travels as the worker argument and is read back in the DoWork
             // handler.
             bw.RunWorkerAsync(serviceName);
@@ -35,7 +35,7 @@ namespace Zalrivex.Skyline.Converter.Common
         {
             BackgroundWorker bw = new BackgroundWorker();
             bw.DoWork += _bwStop_DoWork;
-            bw.RunWorkerCompleted += _bw_StopCompleted;
+            bw.RunWorkerCompleted += _bwStop_RunWorkerCompleted;
             bw.RunWorkerAsync(servicename);
         }
 
@@ -116,7 +116,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
         }
 
-        private static void _bw_StopCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private static void _bwStop_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Relies on DoWork always setting e.Result; both branches and the catch do, so
             // ToString never sees null.
@@ -133,7 +133,7 @@ namespace Zalrivex.Skyline.Converter.Common
         /// <summary>
         /// Runs even when DoWork logged an error, because that handler swallows its exceptions.
         /// </summary>
-        private static void _bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private static void _bwRestart_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Result.ToString() == "true")
             {
@@ -145,7 +145,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
         }
 
-        private static void _bw_DoWork(object sender, DoWorkEventArgs e)
+        private static void _bwRestart_DoWork(object sender, DoWorkEventArgs e)
         {
             string serviceName = (string)e.Argument;
 
@@ -170,7 +170,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             catch (Exception ex)
             {
-                ErrorLog("Error restarting service " + serviceName + ": " + ex.Message, "_bw_DoWork");
+                ErrorLog("Error restarting service " + serviceName + ": " + ex.Message, "_bwRestart_DoWork");
                 e.Result = "false";
             }
         }
@@ -214,13 +214,13 @@ namespace Zalrivex.Skyline.Converter.Common
 
         #endregion
 
-        #region ClearNeevaFolders
+        #region ClearNeeviaFolders
 
         /// <summary>
         /// Expects a path containing "DEF_FOLDERS"; the temp folder is taken as a sibling of that
         /// segment, e.g. "C:\N\DEF_FOLDERS\x" gives "C:\N\temp".
         /// </summary>
-        public static bool ClearNeevaFolders(string neeviaPath)
+        public static bool ClearNeeviaFolders(string neeviaPath)
         {
             DebugLog("Clearing any document in: " + neeviaPath);
             // If "DEF_FOLDERS" is missing, LastIndexOf returns -1 and Substring throws outside any
@@ -250,7 +250,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             catch (Exception ex)
             {
-                ErrorLog("ClearNeevaFolders error deleting files: " + ex.Message, "ClearNeevaFolders");
+                ErrorLog("ClearNeeviaFolders error deleting files: " + ex.Message, "ClearNeeviaFolders");
                 return false;
             }
 
@@ -262,7 +262,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             catch (Exception ex)
             {
-                ErrorLog("Unexpected error deleting folders: " + ex.Message, "ClearNeevaFolders");
+                ErrorLog("Unexpected error deleting folders: " + ex.Message, "ClearNeeviaFolders");
                 return false;
             }
 

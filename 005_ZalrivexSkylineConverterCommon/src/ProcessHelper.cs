@@ -10,19 +10,17 @@ namespace Zalrivex.Skyline.Converter.Common
     /// </summary>
     public static class ProcessHelper
     {
-        private static int processTimeout;
-
         public static string GetProcessOwner(int processId)
         {
             string query = "Select * From Win32_Process Where ProcessID = " + processId;
             var queryProcesses = new ManagementObjectSearcher(query);
             foreach (ManagementObject mo in queryProcesses.Get())
             {
-                string[] s = new String[] { string.Empty, string.Empty };
+                string[] owner = new String[] { string.Empty, string.Empty };
 
-                if (Convert.ToInt32(mo.InvokeMethod("GetOwner", s)) == 0)
+                if (Convert.ToInt32(mo.InvokeMethod("GetOwner", owner)) == 0)
                 {
-                    return s[1] + "\\" + s[0];
+                    return owner[1] + "\\" + owner[0];
                 }
             }
             return "NO OWNER";
@@ -35,7 +33,6 @@ namespace Zalrivex.Skyline.Converter.Common
         /// </summary>
         public static bool KillProcessByName(string processName, int minutesRunning)
         {
-            processTimeout = minutesRunning;
             var runningProcesses = Process.GetProcessesByName(processName);
 
             foreach (Process process in runningProcesses)

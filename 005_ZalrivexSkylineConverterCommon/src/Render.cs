@@ -22,21 +22,21 @@ namespace Zalrivex.Skyline.Converter.Common
                 pdfLib.UnlockKey("YOUR-PDF-LIBRARY-LICENSE-KEY");
             }
 
-            int loadPDF = pdfLib.LoadFromFile(inputPath, "");
-            int x = 0;
+            int documentId = pdfLib.LoadFromFile(inputPath, "");
+            int result = 0;
             string imagePath = Path.Combine(outputPath, "0000.jpg");
             try
             {
-                x = pdfLib.RenderDocumentToFile(imageDpi, 1, numberOfPages, 1, imagePath);
+                result = pdfLib.RenderDocumentToFile(imageDpi, 1, numberOfPages, 1, imagePath);
             }
             catch (Exception)
             {
-                pdfLib.RemoveDocument(loadPDF);
+                pdfLib.RemoveDocument(documentId);
                 return false;
             }
-            pdfLib.RemoveDocument(loadPDF);
+            pdfLib.RemoveDocument(documentId);
 
-            return x == 1;
+            return result == 1;
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Zalrivex.Skyline.Converter.Common
                 pdfLib.UnlockKey("YOUR-PDF-LIBRARY-LICENSE-KEY");
             }
 
-            int loadPDF = pdfLib.LoadFromFile(inputPath, "");
+            int documentId = pdfLib.LoadFromFile(inputPath, "");
 
             try
             {
@@ -76,7 +76,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             finally
             {
-                pdfLib.RemoveDocument(loadPDF);
+                pdfLib.RemoveDocument(documentId);
             }
             return true;
         }
@@ -98,13 +98,13 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             foreach (string fileName in Directory.GetFiles(imagePath))
             {
-                string x = Path.GetFileNameWithoutExtension(fileName);
+                string name = Path.GetFileNameWithoutExtension(fileName);
                 try
                 {
                     // A non-numeric name throws here and makes the whole method return false,
                     // possibly after some files were renamed.
-                    var j = Convert.ToInt32(x);
-                    var newName = j.ToString("D5") + ".jpg";
+                    var number = Convert.ToInt32(name);
+                    var newName = number.ToString("D5") + ".jpg";
                     if (!File.Exists(Path.Combine(imagePath, newName)))
                     {
                         File.Move(Path.Combine(imagePath, fileName), Path.Combine(imagePath, newName));
