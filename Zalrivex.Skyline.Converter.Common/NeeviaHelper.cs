@@ -170,7 +170,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             catch (Exception ex)
             {
-                ErrorLog("Error restarting service " + serviceName + ": " + ex.Message, "_bwRestart_DoWork");
+                ErrorLog("Error restarting service " + serviceName + ": " + ex.Message, "_bw_DoWork");
                 e.Result = "false";
             }
         }
@@ -250,7 +250,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             catch (Exception ex)
             {
-                ErrorLog("ClearNeeviaFolders error deleting files: " + ex.Message, "ClearNeeviaFolders");
+                ErrorLog("ClearNeevaFolders error deleting files: " + ex.Message, "ClearNeevaFolders");
                 return false;
             }
 
@@ -262,7 +262,7 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             catch (Exception ex)
             {
-                ErrorLog("Unexpected error deleting folders: " + ex.Message, "ClearNeeviaFolders");
+                ErrorLog("Unexpected error deleting folders: " + ex.Message, "ClearNeevaFolders");
                 return false;
             }
 
