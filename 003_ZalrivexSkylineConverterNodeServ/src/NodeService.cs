@@ -65,7 +65,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
         private string _neeviaErrorFolder;
         private static int _neeviaTimeout;
         private static BackgroundWorker _bwKillOffice;
-        private List<SkylineWebsite> _skyineWebsites;
+        private List<SkylineWebsite> _skylineWebsites;
         private static EntitiesModel dbContext = new EntitiesModel();
         private static bool _StartTimeLogged = false;
 
@@ -113,7 +113,6 @@ namespace Zalrivex.Skyline.Converter.NodeService
         protected override void OnStart(string[] args)
         {
             // Update the service state to start pending
-            string dbVersion = string.Empty;
             string fatalError = string.Empty;
 
             ServiceStatus serviceStatus = new ServiceStatus();
@@ -247,9 +246,9 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 DebugLog("PC Name: " + _pcName);
 
                 // Create a thread for connecting to the database
-                bw.DoWork += bw_ConnnectToSql;
+                bw.DoWork += bw_ConnectToSql;
                 bw.RunWorkerCompleted += bw_ConnectToSQLCompleted;
-                ConnectToDabatabase();
+                ConnectToDatabase();
             }
             catch (Exception ex)
             {
@@ -258,11 +257,11 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 ErrorLog("Unexpected Error at line " + eLine + ": " + ex.Message, "Start");
                 ErrorLog("Unable to start the PDF Converter service on PC name " + _pcName, "Start()");
                 SendEmail("PDF Converter Status Error", "Unable to start the PDF Converter service on PC name " + _pcName + Environment.NewLine + ex.Message);
-                TakeOffine();
+                TakeOffline();
             }
         }
 
-        private void ConnectToDabatabase()
+        private void ConnectToDatabase()
         {
             _connectionString = "data source=" + _instance + ";initial catalog=SkylineConverter;persist security info=True;user id=" + _username + ";password=" + _password;
             
@@ -270,7 +269,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
             bw.RunWorkerAsync(_connectionString);
         }
 
-        void bw_ConnnectToSql(object sender, DoWorkEventArgs e)
+        void bw_ConnectToSql(object sender, DoWorkEventArgs e)
         {
             string connectionString = e.Argument.ToString();
             SqlConnection conn = new SqlConnection(connectionString);
@@ -435,10 +434,10 @@ namespace Zalrivex.Skyline.Converter.NodeService
 
                     atStage = 5;
                     DebugLog("Closing all copies of Office programs");
-                    string error1;
-                    if (!KillOfficeProgramsNow(out error1))
+                    string officeError;
+                    if (!KillOfficeProgramsNow(out officeError))
                     {
-                        ErrorLog("Unable to close all copies of Office programs: " + error1, "Continue");
+                        ErrorLog("Unable to close all copies of Office programs: " + officeError, "Continue");
                     }
 
                     atStage = 6;
@@ -1031,7 +1030,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
         /// Marks the converter offline, removes and errors the current job, and clears the local
         /// folder. If the offline flag cannot be saved, the process exits immediately.
         /// </summary>
-        private void TakeOffine()
+        private void TakeOffline()
         {
             DebugLog("Taking the PDF Converter offline");
             if (_connectionString == null) StopService("_connectionString is null when taking the PDF Converter offline");
@@ -1307,9 +1306,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     }
                 }
 
-                string destFilename = _job.Filename;
-                string sharedFolder = _skylineInstance.UploadFolder;
-                string fileToConvert = Path.Combine(sharedFolder, destFilename);
+                string fileToConvert = Path.Combine(_skylineInstance.UploadFolder, _job.Filename);
 
                 DebugLog("HandleConversion - Looking for file: '" + fileToConvert + "'");
                 int count = 0;
@@ -1451,10 +1448,10 @@ namespace Zalrivex.Skyline.Converter.NodeService
             }
 
             DebugLog("ResetConverter - Stopping service DCStart, clearing the Neevia folders and restarting DCStart");
-            string error8;
-            if (!RestartNeeviaService("HandleConversion", out error8))
+            string neeviaError;
+            if (!RestartNeeviaService("HandleConversion", out neeviaError))
             {
-                ErrorLog("!!! Error resetting the Neevia Service: " + error8, "ResetConverter");
+                ErrorLog("!!! Error resetting the Neevia Service: " + neeviaError, "ResetConverter");
             }
 
             DebugLog("ResetConverter - Clearing Convertsion folder");
@@ -1476,10 +1473,10 @@ namespace Zalrivex.Skyline.Converter.NodeService
             }
 
             DebugLog("ResetConverter - Stopping service DCStart, clearing the Neevia folders and restarting DCStart");
-            string error8;
-            if (!RestartNeeviaService("HandleConversion", out error8))
+            string neeviaError;
+            if (!RestartNeeviaService("HandleConversion", out neeviaError))
             {
-                ErrorLog("!!! Error resetting the Neevia Service: " + error8, "ResetConverter");
+                ErrorLog("!!! Error resetting the Neevia Service: " + neeviaError, "ResetConverter");
             }
 
             DebugLog("ResetConverter - Clearing Convertsion folder");
@@ -1679,10 +1676,10 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 atStage = 5;
                 // The source and output both live in the node folder. Failed documents go to the
                 // instance's ErrorsFolder. A non-zero return means the file was never accepted.
-                int connexitostat = neeviaConverter.submitFileEx(localpath, _node.Path, _skylineInstance.ErrorsFolder, _node.Path);
+                int neeviaStatus = neeviaConverter.submitFileEx(localpath, _node.Path, _skylineInstance.ErrorsFolder, _node.Path);
 
                 atStage = 6;
-                if (connexitostat != 0)
+                if (neeviaStatus != 0)
                 {
                     ErrorLog("PDF Converter could not be initialised", "CreatePdf");
                     neeviaConverter = null;
@@ -1690,19 +1687,19 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 }
 
                 atStage = 7;
-                connexitostat = 2;
+                neeviaStatus = 2;
                 int count = 0;
                 DebugLog("Waiting for the PDF Conversion to complete: " + localpath);
                 // checkStatusEx returns 2 while the job is still in progress. 0 is handled as
                 // success and any other value as failure.
-                while (connexitostat == 2)
+                while (neeviaStatus == 2)
                 {
-                    connexitostat = neeviaConverter.checkStatusEx(localpath, _node.Path, _skylineInstance.ErrorsFolder);
+                    neeviaStatus = neeviaConverter.checkStatusEx(localpath, _node.Path, _skylineInstance.ErrorsFolder);
 
                     // Pumps pending Windows messages between polls while the Neevia COM object
                     // works.
                     Application.DoEvents();
-                    if (connexitostat == 2)
+                    if (neeviaStatus == 2)
                     {
                         neeviaConverter.doSleep(1000);
                         count++;
@@ -1721,20 +1718,20 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     {
                         // PDF Converter has been too long on this file - stop it now to let it start the next job.
                         ErrorLog("PDF Conversion timed out", "CreatePdf");
-                        connexitostat = 1;
+                        neeviaStatus = 1;
                         neeviaConverter = null;
                     }
                 }
 
                 atStage = 8;
-                if (connexitostat == 1)
+                if (neeviaStatus == 1)
                 {
                     neeviaConverter = null;
                     return false;
                 }
 
                 atStage = 9;
-                if (connexitostat == 0)
+                if (neeviaStatus == 0)
                 {
                     stopwatch.Stop();
                     long ms = stopwatch.ElapsedMilliseconds;
@@ -1829,8 +1826,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
 
                 // Create the first page thumbnails for optimum performance on the admin pages that show lists of recent documents
                 atStage = 4;
-                string filenameWithoutExtention = _job.Guid + ".pdf";
-                string sourceFile = Path.Combine(_node.Path, filenameWithoutExtention);
+                string sourceFile = Path.Combine(_node.Path, _job.Guid + ".pdf");
 
                 int count = 0;
                 // Waits up to about 50 seconds (100 × 500 ms) for Neevia to finish writing
@@ -1846,15 +1842,14 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     }
                 }
 
-                string fileToExtract = sourceFile;
-                DebugLog("fileToExtract = " + fileToExtract);
+                DebugLog("fileToExtract = " + sourceFile);
 
                 atStage = 5;
                 try
                 {
                     // Clears read-only and other attributes so the renderer and later deletes can
                     // work on the file.
-                    File.SetAttributes(fileToExtract, FileAttributes.Normal);
+                    File.SetAttributes(sourceFile, FileAttributes.Normal);
                 }
                 catch (Exception ex)
                 {
@@ -1868,9 +1863,9 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 {
                     Render render = new Render();
                     // Renders page 1 at 72 dpi into the node folder.
-                    if (!render.RenderPdfToImages(fileToExtract, _node.Path, 1, 72))
+                    if (!render.RenderPdfToImages(sourceFile, _node.Path, 1, 72))
                     {
-                        ErrorLog("Error creating preview image for file " + fileToExtract, "CreateThumbnailAndPreviews");
+                        ErrorLog("Error creating preview image for file " + sourceFile, "CreateThumbnailAndPreviews");
                         return false;
                     }
                 }
@@ -1892,17 +1887,16 @@ namespace Zalrivex.Skyline.Converter.NodeService
                     else
                     {
                         // Delete any exiting thumbnails in the folder
-                        string[] allfiles = Directory.GetFiles(previewFolder);
-                        foreach (string fn in allfiles)
+                        foreach (string file in Directory.GetFiles(previewFolder))
                         {
-                            File.Delete(fn);
+                            File.Delete(file);
                         }
                     }
 
                     int pageCount = GetPageCount();
                     DebugLog("Creating " + pageCount + " thumbnails in " + previewFolder);
                     Render render = new Render();
-                    render.RenderPreviews(fileToExtract, previewFolder, pageCount, 72);
+                    render.RenderPreviews(sourceFile, previewFolder, pageCount, 72);
                     DebugLog("Renaming thumbnail images");
                     render.RenameImages(previewFolder);
                 }
@@ -1917,7 +1911,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 {
                     if (!ImageHelper.ResizeImages(ImageFormat.Jpeg, null, _node, 80, "jpg"))
                     {
-                        ErrorLog("Error resizing preview image for file " + fileToExtract + " in section " + atStage, "CreateThumbnailAndPreviews");
+                        ErrorLog("Error resizing preview image for file " + sourceFile + " in section " + atStage, "CreateThumbnailAndPreviews");
                         return false;
                     }
                 }
@@ -1965,7 +1959,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 DatabaseHelper.UpdatePdfConverterStatus(dbContext, _node);
 
                 DebugLog("Calling AnalyseInkCoverage");
-                return AnalyseInkCoverage(fileToExtract, _job.Guid, GetPageCount());
+                return AnalyseInkCoverage(sourceFile, _job.Guid, GetPageCount());
             }
             catch (Exception ex)
             {
@@ -2015,9 +2009,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
             doc.Add(root);
             foreach (KeyValuePair<int, Ghostscript.NET.GhostscriptPageInkCoverage> pageInks in pageInfos)
             {
-                Ghostscript.NET.GhostscriptPageInkCoverage info = new Ghostscript.NET.GhostscriptPageInkCoverage();
-                info = pageInks.Value;
-                int dictionaryKey = pageInks.Key;
+                Ghostscript.NET.GhostscriptPageInkCoverage info = pageInks.Value;
                 int page = info.Page;
                 double cyan = info.C;
                 double magenta = info.M;
@@ -2058,7 +2050,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
             return _proxy.SaveColourAnalysis(documentId, monochrome, colour);
         }
 
-        public bool CreateSinglePageForFullThumnail()
+        public bool CreateSinglePageForFullThumbnail()
         {
             try
             {
@@ -2253,21 +2245,21 @@ namespace Zalrivex.Skyline.Converter.NodeService
                 neeviaConverter.setParserParameter("IMAGE/OCR", "ParserTimeout", "1800");
                 neeviaConverter.setParserParameter("PSPDF", "ParserTimeout", "1800");
                 neeviaConverter.setParameter("PDFAutoRotatePage", "All");
-                int connexitostat = neeviaConverter.submitFileEx(System.IO.Path.Combine(_node.Path, _job.Guid + ".pdf"), _node.Path, "", "");
+                int neeviaStatus = neeviaConverter.submitFileEx(System.IO.Path.Combine(_node.Path, _job.Guid + ".pdf"), _node.Path, "", "");
 
-                if (connexitostat != 0)
+                if (neeviaStatus != 0)
                 {
                     return false;
                 }
 
-                connexitostat = 2;
-                while (connexitostat == 2)
+                neeviaStatus = 2;
+                while (neeviaStatus == 2)
                 {
-                    connexitostat = neeviaConverter.checkStatusEx(System.IO.Path.Combine(_node.Path, _job.Guid + ".pdf"), _node.Path, "");
+                    neeviaStatus = neeviaConverter.checkStatusEx(System.IO.Path.Combine(_node.Path, _job.Guid + ".pdf"), _node.Path, "");
                     neeviaConverter.doSleep(1000);
                 }
 
-                if (connexitostat == 0)
+                if (neeviaStatus == 0)
                 {
                     return true;
                 }
