@@ -164,7 +164,7 @@ namespace Skyline.Tests
         }
 
         /// <summary>
-        /// Closes the form with its timers stopped; unless asked, it does not go offline on closing (TakeOffine ends the
+        /// Closes the form with its timers stopped; unless asked, it does not go offline on closing (TakeOffline ends the
         /// process when it has no converter to take offline).
         /// </summary>
         public void Dispose() => Close(false);

@@ -55,7 +55,7 @@ namespace Zalrivex.Skyline.Converter.App
                     ErrorLog("The PDF Scheduler has not responded within 60 seconds", "SetToError");
                     if (_emailErrors) 
                         SendEmail("Critical error on the Skyline website " + _skylineInstance.SkylineUrl, "The PDF Scheduler Service has not reset the status of the PDF Converter on '" + _pcName + "' after 60 seconds. The PDF Scheduler service may have stopped. The Upload function will no longer work on the Skyline website " + _skylineInstance.SkylineUrl + " until this problem is cleared");
-                    TakeOffine();
+                    TakeOffline();
                     offline = true;
                     break;
                 }
@@ -86,7 +86,7 @@ namespace Zalrivex.Skyline.Converter.App
         /// Marks the converter offline, removes the current job and tells the website it failed,
         /// clears the conversion folder and e-mails staff.
         /// </summary>
-        private void TakeOffine()
+        private void TakeOffline()
         {
             DebugLog("Taking the PDF Converter offline");
 
@@ -369,9 +369,9 @@ namespace Zalrivex.Skyline.Converter.App
             {
                 // The scheduler may have reassigned the job since it was fetched. Another
                 // converter's job is dropped without touching its status.
-                Guid pdfConvertorId = DatabaseHelper.GetAssignedPdfConverter(dbContext, _job.Guid);
+                Guid assignedConverterId = DatabaseHelper.GetAssignedPdfConverter(dbContext, _job.Guid);
 
-                if (pdfConvertorId != _PdfConverterId)
+                if (assignedConverterId != _PdfConverterId)
                 {
                     ErrorLog("The job ID: " + _job.Guid + " is no longer assigned to this PDF converter. Ignoring it", "HandleConversion");
                     SetToReady();
@@ -388,9 +388,9 @@ namespace Zalrivex.Skyline.Converter.App
                 }
 
                 string filename = _job.Filename;
-                string mydocsFolder = _skylineInstance.UploadFolder;
+                string uploadFolder = _skylineInstance.UploadFolder;
 
-                string sourcePath = Path.Combine(mydocsFolder, filename);
+                string sourcePath = Path.Combine(uploadFolder, filename);
 
                 DebugLog("HandleConversion - Looking for file: '" + sourcePath + "'");
 
@@ -1070,8 +1070,8 @@ namespace Zalrivex.Skyline.Converter.App
 
                 stage = 11;
                 DebugLog("Change PDF Converter status to 'Creating Thumbnails'");
-                Guid statusId2 = DatabaseHelper.GetStatusId("Running Colour Analysis", dbContext);
-                _node.StatusId = statusId2;
+                Guid colourStatusId = DatabaseHelper.GetStatusId("Running Colour Analysis", dbContext);
+                _node.StatusId = colourStatusId;
                 DatabaseHelper.UpdatePdfConverterStatus(dbContext, _node);
 
                 DebugLog("Calling AnalyseInkCoverage");

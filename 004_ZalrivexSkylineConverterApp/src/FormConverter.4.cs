@@ -70,16 +70,14 @@ namespace Zalrivex.Skyline.Converter.App
 
             foreach (KeyValuePair<int, GhostscriptPageInkCoverage> kvp in inkCoverage)
             {
-                GhostscriptPageInkCoverage pic = new GhostscriptPageInkCoverage();
-                pic = kvp.Value;
+                GhostscriptPageInkCoverage coverage = kvp.Value;
 
-                int key = kvp.Key;
-                int pageNumber = pic.Page;
-                double cyan = pic.C;
-                double magenta = pic.M;
-                double yellow = pic.Y;
-                double black = pic.K;
-                bool valid = pic.IsValid;
+                int pageNumber = coverage.Page;
+                double cyan = coverage.C;
+                double magenta = coverage.M;
+                double yellow = coverage.Y;
+                double black = coverage.K;
+                bool valid = coverage.IsValid;
 
                 if (valid)
                 {
@@ -116,7 +114,7 @@ namespace Zalrivex.Skyline.Converter.App
             return _proxy.SaveColourAnalysis(documentId, numMono, rgb);
         }
 
-        public bool CreateSinglePageForFullThumnail()
+        public bool CreateSinglePageForFullThumbnail()
         {
             try
             {
@@ -265,10 +263,7 @@ namespace Zalrivex.Skyline.Converter.App
             try
             {
                 // Update Skyline status table
-                Guid? PdfConverterStatusId = DatabaseHelper.GetStatusId("Resizing Thumbnails", dbContext);
-                // GetStatusId returns a nullable; casting a null result throws
-                // InvalidOperationException, which the catch turns into a false result.
-                _node.StatusId = (Guid)PdfConverterStatusId;
+                _node.StatusId = DatabaseHelper.GetStatusId("Resizing Thumbnails", dbContext);
                 // Update table
                 DatabaseHelper.UpdatePdfConverterStatus(dbContext, _node);
 
@@ -287,7 +282,7 @@ namespace Zalrivex.Skyline.Converter.App
                 {
                     // Files whose names start with the job Guid, such as the source PDF, stay in
                     // the node folder. The 00001 thumbnails also stay, because
-                    // CreateSinglePageForFullThumnail already copied them.
+                    // CreateSinglePageForFullThumbnail already copied them.
                     if (!file1.Name.StartsWith(_job.Guid.ToString()))
                     {
                         if (file1.Name.ToLower() == "00001.jpg" || file1.Name.ToLower() == "00001.jpeg")
@@ -393,8 +388,7 @@ namespace Zalrivex.Skyline.Converter.App
                 iBlock = 2;
                 // Update Skyline status tables
                 DebugLog("Changing PDF Converter status to 'Creating PDF'");
-                Guid? PdfConverterStatusId = DatabaseHelper.GetStatusId("Creating Pdf", dbContext);
-                _node.StatusId = (Guid)PdfConverterStatusId;
+                _node.StatusId = DatabaseHelper.GetStatusId("Creating Pdf", dbContext);
                 DatabaseHelper.UpdatePdfConverterStatus(dbContext, _node);
 
                 iBlock = 3;
@@ -532,21 +526,21 @@ namespace Zalrivex.Skyline.Converter.App
 
                 iBlock = 5;
                 // Copy the previews too
-                string copyDir = Path.Combine(_node.Path, "Preview");
-                if (Directory.Exists(copyDir))
+                string previewFolder = Path.Combine(_node.Path, "Preview");
+                if (Directory.Exists(previewFolder))
                 {
-                    string fromDir = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "preview");
-                    if (!Directory.Exists(fromDir))
+                    string serverPreviewFolder = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString(), "preview");
+                    if (!Directory.Exists(serverPreviewFolder))
                     {
-                        Directory.CreateDirectory(fromDir);
+                        Directory.CreateDirectory(serverPreviewFolder);
                     }
 
-                    foreach (var s in Directory.GetFiles(copyDir))
+                    foreach (var previewFile in Directory.GetFiles(previewFolder))
                     {
                         // File.Copy does not overwrite. A preview already on the server throws,
                         // and the outer catch returns false before the ink coverage file is
                         // copied.
-                        File.Copy(s, Path.Combine(fromDir, Path.GetFileName(s)));
+                        File.Copy(previewFile, Path.Combine(serverPreviewFolder, Path.GetFileName(previewFile)));
                     }
                 }
 
@@ -557,8 +551,8 @@ namespace Zalrivex.Skyline.Converter.App
                 {
                     // This is the same job folder as above. A second copy for the same job throws,
                     // and the catch reports section 6.
-                    string fromDir = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString());
-                    File.Copy(filepath, Path.Combine(fromDir, "InkCoverage.xml"));
+                    string serverJobFolder = Path.Combine(_skylineInstance.DocumentsFolder, _job.Guid.ToString());
+                    File.Copy(filepath, Path.Combine(serverJobFolder, "InkCoverage.xml"));
                 }
             }
             catch (Exception exp)
@@ -701,18 +695,18 @@ namespace Zalrivex.Skyline.Converter.App
 
             // Setup and run thread/worker
             BackgroundWorker bw = new BackgroundWorker();
-            bw.DoWork += _bw_SetTestEmail;
+            bw.DoWork += _bw_SendTestEmail;
             bw.RunWorkerCompleted += _bw_SendTestEmailCompleted;
             bw.RunWorkerAsync(UxSMTPto.Text);
         }
 
-        private void _bw_SetTestEmail(object sender, DoWorkEventArgs e)
+        private void _bw_SendTestEmail(object sender, DoWorkEventArgs e)
         {
             // Every ';'-separated entry is passed on as typed, including empty entries or entries
             // with spaces.
-            string[] _toEmails = e.Argument.ToString().Split(';');
+            string[] toEmails = e.Argument.ToString().Split(';');
 
-            foreach (string email in _toEmails)
+            foreach (string email in toEmails)
             {
                 SendGridEmailHelper.SendEmail(email, "Test email form Skyline PDF Converter on PC " + _pcName, "The Skyline PDF Converter email settings have been configured correctly", DateTime.Now);
             }
@@ -729,10 +723,10 @@ namespace Zalrivex.Skyline.Converter.App
 
         private void UxButtonSQLtest_Click(object sender, EventArgs e)
         {
-            ConnectToDabatabase();
+            ConnectToDatabase();
         }
 
-        private void ConnectToDabatabase()
+        private void ConnectToDatabase()
         {
             // Disable some things while testing
             groupBoxServices.Enabled = false;

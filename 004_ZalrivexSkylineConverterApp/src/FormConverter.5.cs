@@ -34,9 +34,9 @@ namespace Zalrivex.Skyline.Converter.App
                 return;
             }
 
-            PdfConverter converter = (from c1 in dbContext.PdfConverters
-                where c1.Name == UxTextBoxPdfConverter.Text
-                select c1).FirstOrDefault();
+            PdfConverter converter = (from c in dbContext.PdfConverters
+                where c.Name == UxTextBoxPdfConverter.Text
+                select c).FirstOrDefault();
             if (converter != null)
             {
                 converter.Priority = (int)UxSpinConverterPriority.Value;
@@ -58,12 +58,12 @@ namespace Zalrivex.Skyline.Converter.App
             UxTextBoxDCStartStatus.Text = "Restarting Office apps...";
             Application.DoEvents();
 
-            string s;
+            string killError;
             // Office programs are closed before the service restarts. If they cannot be closed,
             // the whole application exits rather than restarting the service.
-            if (!KillOfficeProgramsNow(out s))
+            if (!KillOfficeProgramsNow(out killError))
             {
-                MessageBox.Show("Unable to close running Office programs\n\n" + s + " \n\n Unable to continue", "Error",
+                MessageBox.Show("Unable to close running Office programs\n\n" + killError + " \n\n Unable to continue", "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Application.Exit();
                 return;
@@ -72,12 +72,12 @@ namespace Zalrivex.Skyline.Converter.App
             UxTextBoxDCStartStatus.Text = "Restarting DCStart...";
             Application.DoEvents();
 
-            string s1 = string.Empty;
+            string restartError = string.Empty;
             // A failed service restart is logged and reported, and the application keeps running.
-            if (!RestartNeeviaService("UxButtonRestart_Click", out s1))
+            if (!RestartNeeviaService("UxButtonRestart_Click", out restartError))
             {
-                ErrorLog("!!! Error resetting the Neevia Service: " + s1, "UxButtonRestart_Click");
-                MessageBox.Show("Error trying to restart the service DCStart: " + s1, "Error", MessageBoxButtons.OK,
+                ErrorLog("!!! Error resetting the Neevia Service: " + restartError, "UxButtonRestart_Click");
+                MessageBox.Show("Error trying to restart the service DCStart: " + restartError, "Error", MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
             }
         }
@@ -137,35 +137,35 @@ namespace Zalrivex.Skyline.Converter.App
 
         private void UxButtonConverterIn_Click_1(object sender, EventArgs e)
         {
-            string s = UxTextBoxConverterInDir.Text.Trim();
+            string path = UxTextBoxConverterInDir.Text.Trim();
             // "Not Configured" is placeholder text, not a path, so it is not tested or opened.
-            if (s == "Not Configured") return;
-            if (!TestDir(s, true)) return;
+            if (path == "Not Configured") return;
+            if (!TestDir(path, true)) return;
             // TestDir may run without the folder existing, so existence is checked again before
             // opening it.
-            if (Directory.Exists(s))
+            if (Directory.Exists(path))
             {
-                Process.Start(s);
+                Process.Start(path);
             }
         }
 
         private void UxButtonNeeviaIn_Click_1(object sender, EventArgs e)
         {
-            string s = UxTextBoxNeeviaInDir.Text.Trim();
-            if (!TestDir(s, true)) return;
-            if (Directory.Exists(s))
+            string path = UxTextBoxNeeviaInDir.Text.Trim();
+            if (!TestDir(path, true)) return;
+            if (Directory.Exists(path))
             {
-                Process.Start(s);
+                Process.Start(path);
             }
         }
 
         private void UxButtonNeeviaErr_Click_1(object sender, EventArgs e)
         {
-            string s = UxTextBoxNeeviaErrorDir.Text.Trim();
-            if (!TestDir(s, true)) return;
-            if (Directory.Exists(s))
+            string path = UxTextBoxNeeviaErrorDir.Text.Trim();
+            if (!TestDir(path, true)) return;
+            if (Directory.Exists(path))
             {
-                Process.Start(s);
+                Process.Start(path);
             }
         }
 
@@ -220,9 +220,9 @@ namespace Zalrivex.Skyline.Converter.App
         private void UxButtonAddWebsite_Click(object sender, EventArgs e)
         {
             string currentWebsite = UxTextBoxInstanceName.Text.Trim();
-            _skyineWebsites = DatabaseHelper.GetSkylineInstances(dbContext);
-            string s = (from w in _skyineWebsites where w.Name == currentWebsite select w.Name).FirstOrDefault();
-            if (!string.IsNullOrEmpty(s))
+            _skylineWebsites = DatabaseHelper.GetSkylineInstances(dbContext);
+            string existingName = (from w in _skylineWebsites where w.Name == currentWebsite select w.Name).FirstOrDefault();
+            if (!string.IsNullOrEmpty(existingName))
             {
                 MessageBox.Show("The website name already exists");
                 return;
@@ -230,27 +230,27 @@ namespace Zalrivex.Skyline.Converter.App
 
             // Each folder, and the fixed ConverterIN folder, must pass TestDir before anything is
             // written. The first failure aborts the add.
-            string s1 = UxTextBoxInstanceDocuments.Text.Trim();
-            if (!TestDir(s1, true)) return;
-            string s2 = UxTextBoxInstanceUpload.Text.Trim();
-            if (!TestDir(s2, true)) return;
-            string s4 = UxTextBoxInstanceDriver.Text.Trim();
-            if (!TestDir(s4, true)) return;
-            string s5 = UxTextBoxInstanceErrors.Text.Trim();
-            if (!TestDir(s5, true)) return;
-            const string s3 = @"C:\Skyline\ConverterIN";
-            if (!TestDir(s3, true)) return;
+            string documentsFolder = UxTextBoxInstanceDocuments.Text.Trim();
+            if (!TestDir(documentsFolder, true)) return;
+            string uploadFolder = UxTextBoxInstanceUpload.Text.Trim();
+            if (!TestDir(uploadFolder, true)) return;
+            string driverFolder = UxTextBoxInstanceDriver.Text.Trim();
+            if (!TestDir(driverFolder, true)) return;
+            string errorsFolder = UxTextBoxInstanceErrors.Text.Trim();
+            if (!TestDir(errorsFolder, true)) return;
+            const string converterInFolder = @"C:\Skyline\ConverterIN";
+            if (!TestDir(converterInFolder, true)) return;
 
-            SkylineInstance sw = new SkylineInstance();
-            sw.SkylineName = UxTextBoxInstanceName.Text.Trim();
-            sw.SkylineUrl = UxTextBoxInstanceUrl.Text.Trim();
-            sw.DocumentsFolder = UxTextBoxInstanceDocuments.Text.Trim();
-            sw.UploadFolder = UxTextBoxInstanceUpload.Text.Trim();
-            sw.UploadedDriverFolder = UxTextBoxInstanceDriver.Text.Trim();
-            sw.ErrorsFolder = UxTextBoxInstanceErrors.Text.Trim();
-            sw.Online = UxCheckBoxWebsiteOnline.Checked;
+            SkylineInstance website = new SkylineInstance();
+            website.SkylineName = UxTextBoxInstanceName.Text.Trim();
+            website.SkylineUrl = UxTextBoxInstanceUrl.Text.Trim();
+            website.DocumentsFolder = UxTextBoxInstanceDocuments.Text.Trim();
+            website.UploadFolder = UxTextBoxInstanceUpload.Text.Trim();
+            website.UploadedDriverFolder = UxTextBoxInstanceDriver.Text.Trim();
+            website.ErrorsFolder = UxTextBoxInstanceErrors.Text.Trim();
+            website.Online = UxCheckBoxWebsiteOnline.Checked;
 
-            dbContext.Add(sw);
+            dbContext.Add(website);
             dbContext.SaveChanges();
             WebsiteButtonsEnabled(false);
             LoadWebsiteTable();
@@ -263,50 +263,50 @@ namespace Zalrivex.Skyline.Converter.App
         {
             try
             {
-                string s = UxTextBoxInstanceUrl.Text;
+                string url = UxTextBoxInstanceUrl.Text;
                 // Only http and https addresses are accepted. The scheme is split off so the path
                 // can be cut back to the host.
-                if (!s.StartsWith("http://") && !s.StartsWith("https://"))
+                if (!url.StartsWith("http://") && !url.StartsWith("https://"))
                 {
                     MessageBox.Show("The URL does not start with http:// or https://", "Incorrect URL format",
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
-                string s2 = string.Empty;
-                if (s.StartsWith("http://"))
+                string scheme = string.Empty;
+                if (url.StartsWith("http://"))
                 {
-                    s = s.Substring(7);
-                    s2 = "http://";
+                    url = url.Substring(7);
+                    scheme = "http://";
                 }
 
-                if (s.StartsWith("https://"))
+                if (url.StartsWith("https://"))
                 {
-                    s = s.Substring(8);
-                    s2 = "https://";
+                    url = url.Substring(8);
+                    scheme = "https://";
                 }
 
-                while (s.Contains("/"))
+                while (url.Contains("/"))
                 {
-                    s = s.Remove(s.LastIndexOf("/"));
+                    url = url.Remove(url.LastIndexOf("/"));
                 }
 
-                s = s2 + s;
+                url = scheme + url;
 
-                Uri URL;
-                bool result = Uri.TryCreate(s, UriKind.Absolute, out URL) 
-                              && (URL.Scheme == Uri.UriSchemeHttp || URL.Scheme == Uri.UriSchemeHttps);
+                Uri uri;
+                bool result = Uri.TryCreate(url, UriKind.Absolute, out uri) 
+                              && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
 
                 if (!result)
                 {
-                    MessageBox.Show(s + " is not a valid URL", "Incorrect URL format", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(url + " is not a valid URL", "Incorrect URL format", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
                 // The root address is opened in the default browser, then written back over the
                 // text box.
-                Process.Start(s);
-                UxTextBoxInstanceUrl.Text = s;
+                Process.Start(url);
+                UxTextBoxInstanceUrl.Text = url;
             }
             catch (Exception ex)
             {
@@ -346,29 +346,29 @@ namespace Zalrivex.Skyline.Converter.App
         /// </summary>
         private void UxButtonUpdateWebsite_Click(object sender, EventArgs e)
         {
-            string s1 = UxTextBoxInstanceDocuments.Text.Trim();
-            if (!TestDir(s1, true)) return;
-            string s2 = UxTextBoxInstanceUpload.Text.Trim();
-            if (!TestDir(s2, true)) return;
-            string s4 = UxTextBoxInstanceDriver.Text.Trim();
-            if (!TestDir(s4, true)) return;
-            string s5 = UxTextBoxInstanceErrors.Text.Trim();
-            if (!TestDir(s5, true)) return;
-            const string s3 = @"C:\Skyline\ConverterIN";
-            if (!TestDir(s3, true)) return;
+            string documentsFolder = UxTextBoxInstanceDocuments.Text.Trim();
+            if (!TestDir(documentsFolder, true)) return;
+            string uploadFolder = UxTextBoxInstanceUpload.Text.Trim();
+            if (!TestDir(uploadFolder, true)) return;
+            string driverFolder = UxTextBoxInstanceDriver.Text.Trim();
+            if (!TestDir(driverFolder, true)) return;
+            string errorsFolder = UxTextBoxInstanceErrors.Text.Trim();
+            if (!TestDir(errorsFolder, true)) return;
+            const string converterInFolder = @"C:\Skyline\ConverterIN";
+            if (!TestDir(converterInFolder, true)) return;
             WebsiteButtonsEnabled(false);
             // The row is looked up by the name in the text box, so the name acts as the key. An
             // edited name finds no row and shows the message below.
-            SkylineInstance s6 = (from s7 in dbContext.SkylineInstances where s7.SkylineName == UxTextBoxInstanceName.Text select s7).FirstOrDefault();
-            if (s6 != null)
+            SkylineInstance website = (from w in dbContext.SkylineInstances where w.SkylineName == UxTextBoxInstanceName.Text select w).FirstOrDefault();
+            if (website != null)
             {
-                s6.SkylineName = UxTextBoxInstanceName.Text.Trim();
-                s6.SkylineUrl = UxTextBoxInstanceUrl.Text.Trim();
-                s6.UploadFolder = UxTextBoxInstanceUpload.Text.Trim();
-                s6.DocumentsFolder = UxTextBoxInstanceDocuments.Text.Trim();
-                s6.ErrorsFolder = UxTextBoxInstanceErrors.Text.Trim();
-                s6.UploadedDriverFolder = UxTextBoxInstanceDriver.Text.Trim();
-                s6.Online = UxCheckBoxWebsiteOnline.Checked;
+                website.SkylineName = UxTextBoxInstanceName.Text.Trim();
+                website.SkylineUrl = UxTextBoxInstanceUrl.Text.Trim();
+                website.UploadFolder = UxTextBoxInstanceUpload.Text.Trim();
+                website.DocumentsFolder = UxTextBoxInstanceDocuments.Text.Trim();
+                website.ErrorsFolder = UxTextBoxInstanceErrors.Text.Trim();
+                website.UploadedDriverFolder = UxTextBoxInstanceDriver.Text.Trim();
+                website.Online = UxCheckBoxWebsiteOnline.Checked;
                 dbContext.SaveChanges();
             }
             else MessageBox.Show("Unable to find a database entry for the website " + UxTextBoxInstanceName.Text);
@@ -382,8 +382,8 @@ namespace Zalrivex.Skyline.Converter.App
         {
             // Round-tripping through the short date string drops the time of day. A picker value
             // of 14:35 becomes 00:00 on the same day.
-            string s = UxDateTimePicker.Value.ToShortDateString();
-            DateTime dateError = Convert.ToDateTime(s + " 00:00:00");
+            string shortDate = UxDateTimePicker.Value.ToShortDateString();
+            DateTime dateError = Convert.ToDateTime(shortDate + " 00:00:00");
 
             IQueryable<object> results = null;
 
@@ -430,96 +430,96 @@ namespace Zalrivex.Skyline.Converter.App
 
         private void radButton4_Click(object sender, EventArgs e)
         {
-            string s = UxTextBoxInstanceUpload.Text.Trim();
+            string path = UxTextBoxInstanceUpload.Text.Trim();
             // Only an existing folder is opened. The trimmed path is written back into the text
             // box.
-            if (!Directory.Exists(s))
+            if (!Directory.Exists(path))
             {
                 MessageBox.Show("Unable to open this directory");
             }
             else
             {
-                if (!TestDir(s, true)) return;
+                if (!TestDir(path, true)) return;
 
                 try
                 {
-                    Process.Start(s);
+                    Process.Start(path);
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show("Error trying to open this directory");
                 }
-                UxTextBoxInstanceUpload.Text = s;
+                UxTextBoxInstanceUpload.Text = path;
             }
         }
 
         private void radButton5_Click(object sender, EventArgs e)
         {
-            string s = UxTextBoxInstanceDocuments.Text.Trim();
+            string path = UxTextBoxInstanceDocuments.Text.Trim();
 
-            if (!Directory.Exists(s))
+            if (!Directory.Exists(path))
             {
                 MessageBox.Show("Unable to open this directory");
             }
             else
             {
-                if (!TestDir(s, true)) return;
+                if (!TestDir(path, true)) return;
 
                 try
                 {
-                    Process.Start(s);
+                    Process.Start(path);
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show("Error trying to open this directory");
                 }
-                UxTextBoxInstanceDocuments.Text = s;
+                UxTextBoxInstanceDocuments.Text = path;
             }
         }
 
         private void radButton6_Click(object sender, EventArgs e)
         {
-            string s = UxTextBoxInstanceErrors.Text.Trim();
-            if (!Directory.Exists(s))
+            string path = UxTextBoxInstanceErrors.Text.Trim();
+            if (!Directory.Exists(path))
             {
                 MessageBox.Show("Unable to open this directory");
             }
             else
             {
-                if (!TestDir(s, true)) return;
+                if (!TestDir(path, true)) return;
 
                 try
                 {
-                    Process.Start(s);
+                    Process.Start(path);
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show("Error trying to open this directory");
                 }
-                UxTextBoxInstanceErrors.Text = s;
+                UxTextBoxInstanceErrors.Text = path;
             }
         }
 
         private void radButton7_Click(object sender, EventArgs e)
         {
-            string s = UxTextBoxInstanceDriver.Text.Trim();
-            if (!Directory.Exists(s))
+            string path = UxTextBoxInstanceDriver.Text.Trim();
+            if (!Directory.Exists(path))
             {
                 MessageBox.Show("Unable to open this directory");
             }
             else
             {
-                if (!TestDir(s, true)) return;
+                if (!TestDir(path, true)) return;
 
                 try
                 {
-                    Process.Start(s);
+                    Process.Start(path);
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show("Error trying to open this directory");
                 }
-                UxTextBoxInstanceDriver.Text = s;
+                UxTextBoxInstanceDriver.Text = path;
             }
         }
         #endregion
@@ -543,12 +543,12 @@ namespace Zalrivex.Skyline.Converter.App
         {
             // Both timeouts are whole minutes. Text that is not a number stops the method before
             // anything is stored.
-            int nt = 0;
-            int ot = 0;
+            int neeviaTimeout = 0;
+            int officeTimeout = 0;
 
             try
             {
-                nt = Convert.ToInt32(UxTextBoxNeeviaTimeout.Text);
+                neeviaTimeout = Convert.ToInt32(UxTextBoxNeeviaTimeout.Text);
             }
             catch (Exception ex)
             {
@@ -558,7 +558,7 @@ namespace Zalrivex.Skyline.Converter.App
 
             // Values under 7, including zero and negatives, need confirmation. Cancel is the
             // default button, so pressing Enter does not accept a low value.
-            if (nt < 7)
+            if (neeviaTimeout < 7)
             {
                 DialogResult dialogResult = MessageBox.Show(
                     "The minimum recommended value for the Document Converter Timeout is 7 minutes. Are you sure that you want to set a lower timeout?",
@@ -569,7 +569,7 @@ namespace Zalrivex.Skyline.Converter.App
 
             try
             {
-                ot = Convert.ToInt32(UxTextBoxOfficeTimeout.Text);
+                officeTimeout = Convert.ToInt32(UxTextBoxOfficeTimeout.Text);
             }
             catch (Exception ex)
             {
@@ -578,7 +578,7 @@ namespace Zalrivex.Skyline.Converter.App
             }
             // Same rule as above, with a recommended minimum of 15 minutes for Office
             // applications.
-            if (ot < 15)
+            if (officeTimeout < 15)
             {
                 DialogResult dialogResult = MessageBox.Show(
                     "The minimum recommended value for the Office Applications Timeout is 15 minutes. Are you sure that you want to set a lower timeout?",
@@ -591,11 +591,11 @@ namespace Zalrivex.Skyline.Converter.App
             }
 
             // The in-memory values are updated first, then both are saved to the configuration.
-            _officeTimeout = ot;
-            _neeviaTimeout = nt;
+            _officeTimeout = officeTimeout;
+            _neeviaTimeout = neeviaTimeout;
 
-            ConfigHelper.Save("NeeviaTimeOut", nt.ToString());
-            ConfigHelper.Save("OfficeTimeout", ot.ToString());
+            ConfigHelper.Save("NeeviaTimeOut", neeviaTimeout.ToString());
+            ConfigHelper.Save("OfficeTimeout", officeTimeout.ToString());
         }
 
         #endregion
@@ -735,7 +735,7 @@ namespace Zalrivex.Skyline.Converter.App
             SaveFileDialog saveDialog = new SaveFileDialog();
             exporter.FileExtension = "csv";
             // spool filename is always the same
-            string filename = Path.Combine(@"C:\Skyline\Logfiles", "ExportedError");
+            string filename = Path.Combine(DebugHelper.LogFolder, "ExportedError");
             exporter.RunExport(filename);
             MessageBox.Show("Errors exported to C:\\Skyline\\Logfiles\\ExportedError.csv",  "Export Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }

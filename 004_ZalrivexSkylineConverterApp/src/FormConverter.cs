@@ -73,7 +73,7 @@ namespace Zalrivex.Skyline.Converter.App
 
 		private static BackgroundWorker _bwKillOffice;
 
-		private List<SkylineWebsite> _skyineWebsites;
+		private List<SkylineWebsite> _skylineWebsites;
 
 		private TabControl tabControl1;
 
@@ -316,7 +316,7 @@ namespace Zalrivex.Skyline.Converter.App
 
 		private void Form1_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			TakeOffine();
+			TakeOffline();
 		}
 
 		private void Form1_Load(object sender, EventArgs e)
@@ -358,7 +358,7 @@ namespace Zalrivex.Skyline.Converter.App
 			{
 				UxCheckBoxDebug.CheckState = CheckState.Checked;
 			}
-			UxTextBoxDebugDir.Text = "C:\\Skyline\\Logfiles";
+			UxTextBoxDebugDir.Text = DebugHelper.LogFolder;
 			// When the log file cannot be created, debug logging is turned off, although the
 			// checkbox still shows the configured value.
 			if (!DebugHelper.CreateLogFile("ConverterService.txt"))
@@ -434,7 +434,7 @@ namespace Zalrivex.Skyline.Converter.App
 				UxTextBoxPcName.Text = _pcName;
 				// This only wires the handlers. Each call to Start adds another pair, so it must
 				// run once per form. The worker expects the connection string as its argument.
-				bw.DoWork += bw_ConnnectToSql;
+				bw.DoWork += bw_ConnectToSql;
 				bw.RunWorkerCompleted += bw_ConnectToSQLCompleted;
 			}
 			catch (Exception ex)
@@ -445,7 +445,7 @@ namespace Zalrivex.Skyline.Converter.App
 				ErrorLog("Unable to start the PDF Converter service on PC name " + _pcName, "Start()");
 				MessageBox.Show("Unable to start the PDF Converter service on PC name " + _pcName + Environment.NewLine + ex.Message, "PDF Converter Status Error");
 				if (_emailErrors) SendEmail("PDF Converter Status Error", "Unable to start the PDF Converter service on PC name " + _pcName + Environment.NewLine + ex.Message);
-				TakeOffine();
+				TakeOffline();
 			}
 		}
 
@@ -453,17 +453,17 @@ namespace Zalrivex.Skyline.Converter.App
 		/// Runs on a worker thread, so it only logs and returns the result. Controls are updated in
 		/// the completed handler.
 		/// </summary>
-		private void bw_ConnnectToSql(object sender, DoWorkEventArgs e)
+		private void bw_ConnectToSql(object sender, DoWorkEventArgs e)
 		{
 			// A null argument throws here, so the worker must be started with the connection
 			// string.
 			string connectionString = e.Argument.ToString();
-			SqlConnection mySQLConection = new SqlConnection(connectionString);
+			SqlConnection connection = new SqlConnection(connectionString);
 			// String.Replace throws on an empty search string, so the password is masked only when
 			// one is set; with an empty password the connection string is logged as it is.
 			string displayConnectionString = string.IsNullOrEmpty(_password) ? connectionString : connectionString.Replace(_password, "******");
 			DebugLog("Looking for database SkylineConverter using: '" + displayConnectionString + "'");
-			DbOperation operation = DatabaseHelper.CheckDatabaseExists(mySQLConection, "SkylineConverter");
+			DbOperation operation = DatabaseHelper.CheckDatabaseExists(connection, "SkylineConverter");
 			e.Result = operation;
 		}
 
@@ -555,9 +555,9 @@ namespace Zalrivex.Skyline.Converter.App
 								return;
 							}
 							DebugLog("SkylineConverter database deleted OK. Re-creating it");
-							using (FrmDbUpdate frmDbUpdate2 = new FrmDbUpdate(_instance, _username, _password))
+							using (FrmDbUpdate frmDbUpdate = new FrmDbUpdate(_instance, _username, _password))
 							{
-								frmDbUpdate2.ShowDialog();
+								frmDbUpdate.ShowDialog();
 							}
 							if (!DatabaseCreated)
 							{
@@ -577,7 +577,7 @@ namespace Zalrivex.Skyline.Converter.App
 
 					string snapshotFilePathAndName = Path.Combine(Application.StartupPath,"SkylineConverter.snp");
 					// Same folder and file name as the debug log set up in Form1_Load.
-					var logFile = Path.Combine(@"C:\Skyline\Logfiles", "ConverterService.txt");
+					var logFile = Path.Combine(DebugHelper.LogFolder, "ConverterService.txt");
 					var changed = 0; var res = 0;
 					
 					// Without the snapshot file beside the executable, changed stays 0 and the

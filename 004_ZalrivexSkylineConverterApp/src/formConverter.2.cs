@@ -252,7 +252,7 @@ namespace Zalrivex.Skyline.Converter.App
                 MessageBox.Show("Unable to start the PDF Converter service on PC name " + _pcName + Environment.NewLine + ex.Message, "PDF Converter Status Error");
                 if (_emailErrors) SendEmail("PDF Converter Status Error", "Unable to start the PDF Converter service on PC name " + _pcName + Environment.NewLine + ex.Message);
                 // Any unexpected start-up error takes this converter offline.
-                TakeOffine();
+                TakeOffline();
             }
         }
 
@@ -627,14 +627,14 @@ namespace Zalrivex.Skyline.Converter.App
         private void LoadWebsiteTable()
         {
             DebugLog("Looking for configured Skyline websites in the database");
-            _skyineWebsites = DatabaseHelper.GetSkylineInstances(dbContext);
+            _skylineWebsites = DatabaseHelper.GetSkylineInstances(dbContext);
 
-            if (_skyineWebsites.Any())
+            if (_skylineWebsites.Any())
             {
-                DebugLog("Skyline websites found: " + _skyineWebsites.Count().ToString());
+                DebugLog("Skyline websites found: " + _skylineWebsites.Count().ToString());
                 UxListInstances.Items.Clear();
 
-                foreach (var website in _skyineWebsites)
+                foreach (var website in _skylineWebsites)
                 {
                     RadListDataItem item = new RadListDataItem(website.Name);
                     UxListInstances.Items.Add(item);
@@ -648,16 +648,16 @@ namespace Zalrivex.Skyline.Converter.App
             // **************************************************
             // Load the "All Converters" entry in the DropDownList
             // **************************************************
-            RadListDataItem itemx = new RadListDataItem();
-            itemx.Text = "All Converters";
-            UxDropDownListConverters.Items.Add(itemx);
+            RadListDataItem allConvertersItem = new RadListDataItem();
+            allConvertersItem.Text = "All Converters";
+            UxDropDownListConverters.Items.Add(allConvertersItem);
 
             // **************************************************
             // Load the DropDownList with all the Converter names
             // **************************************************
             DebugLog("Looking for configured PDF Converter names in the database");
-            var concerterNames = DatabaseHelper.GetPdfConverterNames(dbContext);
-            foreach (string name in concerterNames)
+            var converterNames = DatabaseHelper.GetPdfConverterNames(dbContext);
+            foreach (string name in converterNames)
             {
                 RadListDataItem item = new RadListDataItem();
                 item.Text = name;
@@ -736,7 +736,7 @@ namespace Zalrivex.Skyline.Converter.App
 
         private string[] GetEmailList()
         {
-            string[] error = null;
+            string[] emailTo = null;
             string semicolonDelimitedList = Zalrivex.Skyline.Converter.Common.ConfigHelper.GetString("EmailTo");
 
             // A missing EmailTo setting gives null, not an empty array. The text box is filled
@@ -747,7 +747,7 @@ namespace Zalrivex.Skyline.Converter.App
             {
                 // Entries are not trimmed and empty ones are kept: "a;b;" gives three entries, the
                 // last one empty.
-                error = semicolonDelimitedList.Split((char)';');
+                emailTo = semicolonDelimitedList.Split(';');
             }
 
             catch (Exception ex)
@@ -755,7 +755,7 @@ namespace Zalrivex.Skyline.Converter.App
                 int intLineNum = new StackTrace(ex, true).GetFrame(0).GetFileLineNumber();
                 ErrorLog("Unexpected Error at line " + intLineNum + ": " + ex.Message, "GetEmailList");
             }
-            return error;
+            return emailTo;
         }
 
         /// <summary>
@@ -768,13 +768,13 @@ namespace Zalrivex.Skyline.Converter.App
             UxTextBoxNeeviaErrorDir.Text = "Not Found";
             try
             {
-                RegistryKey pLHKLM = Microsoft.Win32.Registry.LocalMachine;
-                RegistryKey pPS = pLHKLM.OpenSubKey(@"SOFTWARE\Neevia.Com\docConverterPro");
-                if (pPS != null)
+                RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
+                RegistryKey regKey = localMachine.OpenSubKey(@"SOFTWARE\Neevia.Com\docConverterPro");
+                if (regKey != null)
                 {
                     // A missing PATH value throws on ToString and ends in the catch, which exits.
                     // For example, PATH "D:\Neevia" gives "D:\Neevia\DEF_FOLDERS\IN".
-                    _neeviaInFolder = Path.Combine(pPS.GetValue("PATH").ToString(), "DEF_FOLDERS", "IN");
+                    _neeviaInFolder = Path.Combine(regKey.GetValue("PATH").ToString(), "DEF_FOLDERS", "IN");
                     DebugLog("neevia IN Folder= " + _neeviaInFolder);
                     if (!Directory.Exists(_neeviaInFolder))
                     {
@@ -785,7 +785,7 @@ namespace Zalrivex.Skyline.Converter.App
 
                     UxTextBoxNeeviaInDir.Text = _neeviaInFolder;
 
-                    _neeviaErrorFolder = Path.Combine(pPS.GetValue("PATH").ToString(), "DEF_FOLDERS", "ERROR");
+                    _neeviaErrorFolder = Path.Combine(regKey.GetValue("PATH").ToString(), "DEF_FOLDERS", "ERROR");
                     if (!Directory.Exists(_neeviaErrorFolder))
                     {
                         ErrorLog("Unable to find the Neevia Error Folder: " + _neeviaErrorFolder, "Fatal error: GetNeeviaPath");
@@ -974,7 +974,7 @@ namespace Zalrivex.Skyline.Converter.App
             if (_shutdown)
             {
                 DebugLog("Shutdown requested");
-                TakeOffine();
+                TakeOffline();
                 Environment.Exit(0);
             }
 
@@ -1024,7 +1024,7 @@ namespace Zalrivex.Skyline.Converter.App
             if (_shutdown)
             {
                 DebugLog("Shutdown requested");
-                TakeOffine();
+                TakeOffline();
                 Environment.Exit(0);
             }
 
