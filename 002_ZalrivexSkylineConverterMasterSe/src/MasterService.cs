@@ -55,7 +55,7 @@ namespace Zalrivex.Skyline.Converter.MasterService
         private string message = string.Empty;
         private static bool _debugMode = false;
         private System.Collections.Generic.List<SkylineWebsite> _skylineWebsites;
-        private int _nodeTimout;
+        private int _nodeTimeout;
         private BackgroundWorker bw = new BackgroundWorker();
         private EntitiesModel dbContext = new EntitiesModel();
         private static string[] _emailTo;
@@ -119,7 +119,7 @@ namespace Zalrivex.Skyline.Converter.MasterService
             _emailTo = GetEmailList();
 
             // Read the time in seconds to wait for a response from the PDF Converter
-            _nodeTimout = Settings.Default.NodeTimeOut;
+            _nodeTimeout = Settings.Default.NodeTimeOut;
 
             // Add the timer event
             _timer1.Elapsed += new ElapsedEventHandler(Timer1Elapsed);
@@ -137,7 +137,7 @@ namespace Zalrivex.Skyline.Converter.MasterService
 
             // Call our connect to sql server function using a background worker
             // so we can timeout if a connection cannot be made status     
-            bw.DoWork += new DoWorkEventHandler(bw_ConnnectToSql);
+            bw.DoWork += new DoWorkEventHandler(bw_ConnectToSql);
             bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_ConnectToSQLCompleted);
             // Catalog is fixed to SkylineConverter; the credentials come from the values resolved
             // above.
@@ -151,7 +151,7 @@ namespace Zalrivex.Skyline.Converter.MasterService
         /// Retries the connection once a second and gives up after 31 failed attempts; the last
         /// error text, or empty on success, becomes the result.
         /// </summary>
-        private void bw_ConnnectToSql(object sender, DoWorkEventArgs e)
+        private void bw_ConnectToSql(object sender, DoWorkEventArgs e)
         {
             // This value is only kept if IsServerConnected never assigns the out parameter.
             string sqlError = "timeout";
@@ -456,10 +456,10 @@ namespace Zalrivex.Skyline.Converter.MasterService
                 }
 
                 // Look for any Converters that are online, but not responding and have a job assigned
-                var timedOutNodes = DatabaseHelper.GetStalledJobs(dbContext, _nodeTimout);
-                if (timedOutNodes != null)
+                var stalledJobs = DatabaseHelper.GetStalledJobs(dbContext, _nodeTimeout);
+                if (stalledJobs != null)
                 {
-                    foreach (Job job in timedOutNodes)
+                    foreach (Job job in stalledJobs)
                     {
                         // The PDF Converter Node is online but not responding so send an email
                         SendEmail("Skyline has detected a system error", "" +
@@ -479,11 +479,11 @@ namespace Zalrivex.Skyline.Converter.MasterService
                 }
 
                 // Look for any Converter that are online and not busy or converting
-                AvailablePdfConverters availableNode = DatabaseHelper.IsAnyPdfConverterAvailable(dbContext);
+                AvailablePdfConverters availableConverters = DatabaseHelper.IsAnyPdfConverterAvailable(dbContext);
                 string machineName = Environment.MachineName;
 
                 // A count of zero is reported as no converters configured.
-                if (availableNode.Count == 0)
+                if (availableConverters.Count == 0)
                 {
                     // The shared flag makes only one of these two alerts go out until a converter
                     // becomes available again.
@@ -496,7 +496,7 @@ namespace Zalrivex.Skyline.Converter.MasterService
                             " but no PDF Converters have been configured in the database SkylineConverter in " + _instance, "CheckPdfConverters");
                     }
                 }
-                else if (availableNode.AllOffline)
+                else if (availableConverters.AllOffline)
                 {
                     if (!_noAvailablePdfConverterMessageSent)
                     {
@@ -504,11 +504,11 @@ namespace Zalrivex.Skyline.Converter.MasterService
                         SendEmail("Skyline has detected a critical system error", "" +
                             "Skyline has detected a critical system error. Documents uploaded by users on the website " + _instance +
                             @" will not be converted to PDF. To correct this fault all Skyline PDF Converter services will need to be restarted. Please contact your IT department" +
-                            Environment.NewLine + Environment.NewLine + availableNode.ErrorMessage);
+                            Environment.NewLine + Environment.NewLine + availableConverters.ErrorMessage);
 
                         ErrorLog("Skyline has detected a critical system error. Documents uploaded by users on the website " + _instance +
                             " will not be converted to PDF. To correct this fault all Skyline PDF Converter services will need to be restarted. Please contact your IT department", "CheckPdfConverters");
-                        ErrorLog("Error message: " + availableNode.ErrorMessage, "CheckPdfConverters");
+                        ErrorLog("Error message: " + availableConverters.ErrorMessage, "CheckPdfConverters");
 
                     }
                 }
