@@ -48,7 +48,7 @@ namespace ConverterMonitor
         private DateTime _dateLastAlertSet = DateTime.MinValue;
         private bool _startingUp = true;
         private System.Timers.Timer _timer;
-        private List<SkylineWebsite> _skyineWebsites;
+        private List<SkylineWebsite> _skylineWebsites;
 
         private BackgroundWorker bw = new BackgroundWorker();
 
@@ -158,7 +158,7 @@ namespace ConverterMonitor
             // The timer is built here but only started from Start, after the database checks pass.
             SetupTimerInterval();
 
-            bw.DoWork += bw_ConnnectToSql;
+            bw.DoWork += bw_ConnectToSql;
             bw.RunWorkerCompleted += bw_ConnectToSQLCompleted;
 
             // Built by string concatenation, so a semicolon in the instance, user or password
@@ -195,7 +195,7 @@ namespace ConverterMonitor
                 _username = ConfigHelper.GetString("SQLusername");
             }
 
-            _password = Encryption.Decrypt((ConfigHelper.GetString("SQLpasswordEncrypted")));
+            _password = Encryption.Decrypt(ConfigHelper.GetString("SQLpasswordEncrypted"));
 
             if (string.IsNullOrEmpty(_password))
             {
@@ -254,15 +254,15 @@ namespace ConverterMonitor
         /// to 30 more seconds asking whether the database exists, so the worst case is about one
         /// minute.
         /// </summary>
-        private void bw_ConnnectToSql(object sender, DoWorkEventArgs e)
+        private void bw_ConnectToSql(object sender, DoWorkEventArgs e)
         {
             var connectionString = e.Argument.ToString();
             var conn = new SqlConnection(connectionString);
 
             // Masks the password before logging; an empty password leaves nothing to mask.
-            var tmpConnStr = string.IsNullOrEmpty(_password) ? connectionString : connectionString.Replace(_password, "******");
+            var maskedConnectionString = string.IsNullOrEmpty(_password) ? connectionString : connectionString.Replace(_password, "******");
 
-            DebugLogStartup("Looking for database SkylineConverter using: '" + tmpConnStr + "'");
+            DebugLogStartup("Looking for database SkylineConverter using: '" + maskedConnectionString + "'");
 
             var loops = 0;
 
@@ -394,28 +394,28 @@ namespace ConverterMonitor
         /// </summary>
         private void SetupTimerInterval()
         {
-            var monitorInterval = ConfigHelper.GetInt("ConverterMonitorMinutes");
+            var configuredMinutes = ConfigHelper.GetInt("ConverterMonitorMinutes");
 
-            if (monitorInterval == null)
+            if (configuredMinutes == null)
             {
                 ConfigHelper.Save("ConverterMonitorMinutes", "30");
                 _converterMonitorInterval = 30;
             }
             else
             {
-                _converterMonitorInterval = monitorInterval.Value;
+                _converterMonitorInterval = configuredMinutes.Value;
             }
 
-            monitorInterval = ConfigHelper.GetInt("MaximumFileAge");
+            configuredMinutes = ConfigHelper.GetInt("MaximumFileAge");
            
-            if (monitorInterval == null)
+            if (configuredMinutes == null)
             {
                 ConfigHelper.Save("MaximumFileAge", "30");
                 _maxFileAge = 30;
             }
             else
             {
-                _maxFileAge = monitorInterval.Value;
+                _maxFileAge = configuredMinutes.Value;
             }
 
             if (_converterMonitorInterval < 1)
@@ -446,9 +446,9 @@ namespace ConverterMonitor
         {
             // Stops the service when no website instances are configured, since there would be
             // nothing to watch.
-            _skyineWebsites = DatabaseHelper.GetSkylineInstances(dbContext);
+            _skylineWebsites = DatabaseHelper.GetSkylineInstances(dbContext);
 
-            if (!_skyineWebsites.Any())
+            if (!_skylineWebsites.Any())
             {
                 ErrorLog(
                     "Unable to get any Skyline Instances from the SkylineConverter database. Skyline Converter Stopping",
@@ -501,7 +501,7 @@ namespace ConverterMonitor
         {
             try
             {
-                foreach (var website in _skyineWebsites)
+                foreach (var website in _skylineWebsites)
                 {
                     var uploadFolder = website.UploadFolder;
                     // The site name and URL are kept in static fields because SendEmail adds them
