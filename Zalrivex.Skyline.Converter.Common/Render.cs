@@ -31,10 +31,12 @@ namespace Zalrivex.Skyline.Converter.Common
             }
             catch (Exception)
             {
-                pdfLib.RemoveDocument(documentId);
                 return false;
             }
-            pdfLib.RemoveDocument(documentId);
+            finally
+            {
+                pdfLib.RemoveDocument(documentId);
+            }
 
             return result == 1;
         }
