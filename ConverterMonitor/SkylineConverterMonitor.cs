@@ -259,8 +259,8 @@ namespace ConverterMonitor
             var connectionString = e.Argument.ToString();
             var conn = new SqlConnection(connectionString);
 
-            // Masks the password before logging; an empty password leaves nothing to mask.
-            var maskedConnectionString = string.IsNullOrEmpty(_password) ? connectionString : connectionString.Replace(_password, "******");
+            // Masks the password before logging.
+            var maskedConnectionString = DebugHelper.MaskPassword(connectionString, _password);
 
             DebugLogStartup("Looking for database SkylineConverter using: '" + maskedConnectionString + "'");
 

@@ -459,9 +459,7 @@ namespace Zalrivex.Skyline.Converter.App
 			// string.
 			string connectionString = e.Argument.ToString();
 			SqlConnection connection = new SqlConnection(connectionString);
-			// String.Replace throws on an empty search string, so the password is masked only when
-			// one is set; with an empty password the connection string is logged as it is.
-			string displayConnectionString = string.IsNullOrEmpty(_password) ? connectionString : connectionString.Replace(_password, "******");
+			string displayConnectionString = DebugHelper.MaskPassword(connectionString, _password);
 			DebugLog("Looking for database SkylineConverter using: '" + displayConnectionString + "'");
 			DbOperation operation = DatabaseHelper.CheckDatabaseExists(connection, "SkylineConverter");
 			e.Result = operation;

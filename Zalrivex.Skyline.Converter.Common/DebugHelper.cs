@@ -31,6 +31,15 @@ namespace Zalrivex.Skyline.Converter.Common
         }
 
         /// <summary>
+        /// The connection string with the password masked, for the logs. String.Replace throws on an empty search
+        /// string, so with no password the connection string is returned as it is.
+        /// </summary>
+        public static string MaskPassword(string connectionString, string password)
+        {
+            return string.IsNullOrEmpty(password) ? connectionString : connectionString.Replace(password, "******");
+        }
+
+        /// <summary>
         /// Appends one line to the log file, creating the folder and the file when needed.
         /// </summary>
         public static void LogMessage(string message, string fileName)

@@ -274,7 +274,7 @@ namespace Zalrivex.Skyline.Converter.NodeService
             string connectionString = e.Argument.ToString();
             SqlConnection conn = new SqlConnection(connectionString);
             // Masks the password before the connection string is written to the debug log.
-            string strippedConnection = string.IsNullOrEmpty(_password) ? connectionString : connectionString.Replace(_password, "******");
+            string strippedConnection = DebugHelper.MaskPassword(connectionString, _password);
             DebugLog("Looking for database SkylineConverter using: '" + strippedConnection + "'");
             DbOperation result = DatabaseHelper.CheckDatabaseExists(conn, "SkylineConverter");
             e.Result = result;
