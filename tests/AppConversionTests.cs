@@ -76,6 +76,8 @@ namespace Skyline.Tests
                     context.SaveChanges();
                     AddJob(context, site);
                     ServiceRun.WaitFor(() => !new EntitiesModel(ConnectionString).Jobs.Any() && ThisPc().StatusId == DatabaseHelper.GetStatusId("Ready", context), 90);
+                    // The message box comes after the converter is handed back.
+                    app.WaitFor(() => app.Said() == "Skyline URL does not start with http:// or https://");
                     Assert.Contains("Skyline URL does not start with http:// or https://", app.Messages);
                 }
             }
